@@ -1,0 +1,186 @@
+using ExtensionMethods;
+using OSC;
+using rdmnode;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using unvell.Common;
+using unvell.ReoGrid;
+using unvell.ReoGrid.Data;
+using WindowsFormsApp1.Models;
+using WindowsFormsApp1.Services;
+using ZenoProtocol;
+
+
+namespace WindowsFormsApp1
+{
+    public partial class Cyvorio : Form
+    {
+        private void restoreFromSnapshotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                OpenFileDialog openDialog = new OpenFileDialog();
+                openDialog.Filter = "JSON Snapshot Files (*.json)|*.json|All Files (*.*)|*.*";
+                openDialog.Title = "Snapshot Dosyası Seç";
+                
+                if (openDialog.ShowDialog() == DialogResult.OK)
+                {
+                    string jsonData = File.ReadAllText(openDialog.FileName);
+                    SnapshotData snapshot = Newtonsoft.Json.JsonConvert.DeserializeObject<SnapshotData>(jsonData);
+                    
+                    // A null parse result is reported as an unreadable or invalid file.
+                    if (snapshot != null)
+                    {
+                        var result = MessageBox.Show(
+                            $"Snapshot tarihi: {snapshot.SnapshotDate:dd.MM.yyyy HH:mm:ss}\n" +
+                            $"ArtnetReply sayısı: {snapshot.ArtnetReplies?.Count ?? 0}\n\n" +
+                            "Mevcut veriler silinecek ve snapshot verileri yüklenecek.\n" +
+                            "Devam etmek istiyor musunuz?",
+                            "Snapshot Yükleme Onayı",
+                            MessageBoxButtons.YesNo,
+                            MessageBoxIcon.Question);
+                        
+                        // Current data is replaced only after an explicit Yes.
+                        if (result == DialogResult.Yes)
+                        {
+                            RestoreFromSnapshot(snapshot);
+                            MessageBox.Show("Snapshot başarıyla yüklendi!", "Başarılı", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        }
+                    }
+                    else
+                    {
+                        MessageBox.Show("Snapshot dosyası okunamadı veya geçersiz format!", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show($"Snapshot yüklenirken hata oluştu:\n{ex.Message}", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+        
+        private void RestoreFromSnapshot(SnapshotData snapshot)
+        {
+            try
+            {
+                // Snapshot verilerini yükle
+                rdmmasterlist = _snapshotService.Restore(snapshot);
+                
+                if (dataGridView1 != null)
+                {
+                    // Grid refreshes run on the thread that owns the control, so this method can
+                    // also be called from a background thread.
+                    if (dataGridView1.InvokeRequired)
+                    {
+                        dataGridView1.Invoke(new MethodInvoker(() => UpdateRdmMasterGridView()));
+                    }
+                    else
+                    {
+                        UpdateRdmMasterGridView();
+                    }
+                }
+                
+                if (dataGridView2 != null)
+                {
+                    if (dataGridView2.InvokeRequired)
+                    {
+                        dataGridView2.Invoke(new MethodInvoker(() => UpdateUidListView()));
+                    }
+                    else
+                    {
+                        UpdateUidListView();
+                    }
+                }
+                
+                // Polling errors are swallowed here so they never reach the outer catch, and the
+                // restored list stays loaded even if the network fails partway.
+                try
+                {
+                    foreach (var reply in rdmmasterlist)
+                    {
+                        // Nodes without UIDs are skipped before the shared ipAddress and Ip fields
+                        // are overwritten, so those fields end up holding the last polled node.
+                        if (reply.UidList == null || reply.UidList.Count == 0) continue;
+                        ipAddress = new IPAddress(reply.Ip);
+                        Ip = ipAddress.ToString();
+                        foreach (var uidData in reply.UidList)
+                        {
+                            List<byte> sensorNumbers = new List<byte>();
+                            // Sensor numbers come from the explicit definitions first. Only
+                            // without them is the count in the first Device_Info entry used. A
+                            // device with neither sends no requests.
+                            if (uidData.Sensor_Definitions != null && uidData.Sensor_Definitions.Count > 0)
+                            {
+                                foreach (var sensorDef in uidData.Sensor_Definitions)
+                                {
+                                    sensorNumbers.Add(sensorDef.sensor_number);
+                                }
+                            }
+                            else if (uidData.Device_Info != null && uidData.Device_Info.Count > 0)
+                            {
+                                // The sensor count is split over two bytes: high 1 and low 2 give
+                                // 258. The loop stops at 255 so each number 0 to 254 fits in a
+                                // byte.
+                                int sensorCount = (uidData.Device_Info[0].Sensor_CountH << 8) | uidData.Device_Info[0].Sensor_CountL;
+                                for (int s = 0; s < sensorCount && s < 255; s++)
+                                {
+                                    sensorNumbers.Add((byte)s);
+                                }
+                            }
+                            foreach (var sensorNum in sensorNumbers)
+                            {
+                                byte[] sensorData = new byte[] { sensorNum };
+                                rdm_Packet = rdmnode.rdm_parameter(
+                                    rdm_properties.SENSOR_VALUE,
+                                    reply,
+                                    uidData,
+                                    sensorData,
+                                    32
+                                );
+                                byte[] artRdmPacket = CreateArtRDM(
+                                    50,
+                                    reply.SubH,
+                                    reply.Sub,
+                                    reply.SwOut[0],
+                                    rdm_Packet        
+                                );
+                                SendArtNetMessage(artRdmPacket, Ip);
+                                try
+                                {
+                                    // Each request is followed by a pause of at least 10 ms, or
+                                    // half of system_sleep_time if that is larger. 60 gives 30 ms,
+                                    // and 10 gives 10 ms. Polling blocks the calling thread for
+                                    // the whole run.
+                                    Thread.Sleep(Math.Max(10, system_sleep_time / 2));
+                                }
+                                catch { }
+                            }
+                        }
+                    }
+                }
+                catch { }
+            }
+            catch
+            {
+                // A failure while restoring or refreshing the grids clears the master list rather
+                // than leaving it half loaded.
+                rdmmasterlist.Clear();
+            }
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
