@@ -12,14 +12,9 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using Newtonsoft.Json;
-using static WindowsFormsApp1.Network;
 using File = System.IO.File;
 using Reflection = System.Reflection;
-using static rdmnode;
-using static rdmnode.DeviceInformation;
-using static rdmnode.Art_TOD_Request;
-using static rdmnode.Art_TOD_Data;
-using static OpenRDM.RDM.Parser;
+using static WindowsFormsApp1.rdmnode;
 
 
 namespace WindowsFormsApp1

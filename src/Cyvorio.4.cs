@@ -1,4 +1,4 @@
-using static rdmnode;
+using static WindowsFormsApp1.rdmnode;
 using System;
 using System.Diagnostics;
 using System.Drawing;

@@ -7,7 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
-using static rdmnode;
+using static WindowsFormsApp1.rdmnode;
 using Newtonsoft.Json;
 
 namespace WindowsFormsApp1 {

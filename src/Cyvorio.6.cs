@@ -13,7 +13,7 @@ using System.Net;
 
 using static System.Net.WebRequestMethods;
 using Label = System.Windows.Forms.Label;
-using static rdmnode;
+using static WindowsFormsApp1.rdmnode;
 using System.Text;
 using System.Globalization;
 

@@ -30,7 +30,7 @@ namespace WindowsFormsApp1
                 // polls.
                 if (count % 4 == 0)
                 {
-                    SendArtNetMessage(artpollMessage, "255.255.255.255");
+                    SendArtNetMessage(artpollMessage, Properties.Settings.Default.BroadcastAddress);
                 }
                 // After 240 ticks, sends a TOD request to each node whose Status has bit 0x02 set.
                 // The counter then resets, which keeps the poll cadence in step with this cycle.

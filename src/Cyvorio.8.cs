@@ -1,6 +1,4 @@
-using ExtensionMethods;
-using OSC;
-using rdmnode;
+using static WindowsFormsApp1.rdmnode;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,12 +8,8 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
-using unvell.Common;
-using unvell.ReoGrid;
-using unvell.ReoGrid.Data;
 using WindowsFormsApp1.Models;
 using WindowsFormsApp1.Services;
-using ZenoProtocol;
 
 
 namespace WindowsFormsApp1

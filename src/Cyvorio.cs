@@ -97,7 +97,7 @@ namespace WindowsFormsApp1
         {
             count = 230;
             artpollMessage = CreateArtpollMessage();
-            SendArtNetMessage(artpollMessage, "255.255.255.255");
+            SendArtNetMessage(artpollMessage, Properties.Settings.Default.BroadcastAddress);
         }
 
         private static string FormatGammaDisplay(byte rawGamma)

@@ -1,4 +1,4 @@
-using rdmnode;
+using static WindowsFormsApp1.rdmnode;
 using System;
 
 namespace WindowsFormsApp1.Services

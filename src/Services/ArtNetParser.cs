@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using rdmnode;
+using static WindowsFormsApp1.rdmnode;
 
 namespace WindowsFormsApp1.Services
 {

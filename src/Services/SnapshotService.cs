@@ -3,7 +3,7 @@ namespace WindowsFormsApp1.Services
     using System.Collections.Generic;
     using System.Linq;
     using WindowsFormsApp1.Models;
-    using rdmnode;
+    using static WindowsFormsApp1.rdmnode;
 
     /// <summary>
     /// Maps live node replies to snapshot records and back, field by field, with no validation.
