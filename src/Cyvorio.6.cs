@@ -251,7 +251,7 @@ namespace WindowsFormsApp1
                             {
                                 if (item.UidList.Count != 0)
                                 {
-                                    foreach (var item2 in item.UidList)
+                                    foreach (var item2 in item.UidList.ToList())
                                     {
                                         concatenatedUid1AndUid2 = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
                                         if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid1AndUid2)

@@ -43,8 +43,10 @@ namespace CYVORIOEXPLORER
         }
 
         // Cyvorio.recv soket iş parçacığından çağırır; hücre UI iş parçacığında yazılır.
+        // Kapatılmış pencerede yazılacak bir şey yoktur.
         public void updatedatagridcell(string uid, int cell, string value)
         {
+            if (IsDisposed) return;
             if (dataGridView1.InvokeRequired)
             {
                 dataGridView1.Invoke((MethodInvoker)delegate { updatedatagridcell(uid, cell, value); });

@@ -90,14 +90,36 @@ namespace Cyvorio.Tests
         public void Discover()
         {
             bool Complete() => Ui(() => WindowsFormsApp1.Cyvorio.rdmmasterlist.Sum(n => n.UidList.Count(u =>
-                u.Device_Info.Count > 0 && u.device_Labels.Count > 0 && u.Sensor_Definitions.Count == 2 && u.Commsstatus.Count > 0 &&
+                u.Device_Info.Count > 0 && u.Identifystatus.Count > 0 && u.device_Labels.Count > 0 && u.Sensor_Definitions.Count == 2 && u.Commsstatus.Count > 0 &&
                 (u.Uid1 != 0x09 || (u.pwmFrequencies != null && u.pwmFrequencies.Count > 0 && u.gammaCorrections != null &&
                  u.gammaCorrections.Count > 0 && u.channelCounts != null && u.channelCounts.Count > 0 && u.ch5_Pwms.Count > 0 &&
                  u.outputthresholds.Count > 0)))) == 3);
             if (Complete()) return;
+            WindowsFormsApp1.Cyvorio.count = 230;
             Ui(() => Menu("discoverDevicesToolStripMenuItem").PerformClick());
-            Assert.True(WaitUntil(Complete, 60000), "fixture data not read in");
+            Assert.True(WaitUntil(Complete, 60000), "fixture data not read in " + string.Join(" | ", Ui(() => WindowsFormsApp1.Cyvorio.rdmmasterlist.SelectMany(n => n.UidList).Select(u =>
+                $"{u.Uid1:X2}{u.Uid6}: di{u.Device_Info.Count} id{u.Identifystatus.Count} dl{u.device_Labels.Count} sd{u.Sensor_Definitions.Count} cs{u.Commsstatus.Count} pf{u.pwmFrequencies?.Count} g{u.gammaCorrections?.Count} cc{u.channelCounts?.Count} p{u.ch5_Pwms.Count} t{u.outputthresholds.Count} time{(DateTime.Now - u.time[0]).TotalSeconds:0}"))));
             Ui(() => Menu("pauseMonitoringToolStripMenuItem").PerformClick());
+        }
+
+        // Drops what the form stored of a fixture's changeable data, so that the next Discover reads it again.
+        public void Forget(string uid) => Ui(() =>
+        {
+            foreach (var u in WindowsFormsApp1.Cyvorio.rdmmasterlist.SelectMany(n => n.UidList)
+                .Where(u => $"{u.Uid1:X2}{u.Uid2:X2}:{u.Uid3:X2}{u.Uid4:X2}{u.Uid5:X2}{u.Uid6:X2}" == uid))
+            {
+                u.Device_Info.Clear(); u.device_Labels.Clear(); u.Identifystatus.Clear(); u.outputthresholds.Clear();
+                u.ch5_Pwms.Clear(); u.channelCounts?.Clear(); u.gammaCorrections?.Clear(); u.pwmFrequencies?.Clear();
+            }
+        });
+
+        // Runs an action and waits for the node to get a new request of that kind; returns its data.
+        public byte[] Sent(byte commandClass, ushort pid, Action action)
+        {
+            int before = RequestCount(commandClass, pid);
+            action();
+            Assert.True(WaitUntil(() => RequestCount(commandClass, pid) > before), $"no request 0x{commandClass:X2} 0x{pid:X4}");
+            return LastRequest(commandClass, pid).Data;
         }
 
         public ToolStripMenuItem Menu(string name) => Field<ToolStripMenuItem>(name);
@@ -112,18 +134,26 @@ namespace Cyvorio.Tests
         }
 
         // Types text into a cell as a user would: begin edit, set the editor's text, end edit.
-        // Returns false when CellValidating refused it.
-        public bool Edit(string grid, int row, int col, object value) => Ui(() =>
+        // Returns null when accepted, or the row's error text when CellValidating refused it. Mono
+        // gives a combo cell no editor, so a choice there is committed to the cell and its CellEndEdit raised.
+        public string Edit(string grid, int row, int col, object value) => Ui(() =>
         {
             var g = Grid(grid);
             g.CurrentCell = g.Rows[row].Cells[col];
+            if (g.CurrentCell is DataGridViewComboBoxCell)
+            {
+                g.CurrentCell.Value = value;
+                Raise(g, "OnCellEndEdit", new DataGridViewCellEventArgs(col, row));
+                return null;
+            }
             g.BeginEdit(true);
-            if (g.EditingControl is ComboBox combo) combo.SelectedItem = value;
-            else g.EditingControl.Text = value.ToString();
+            g.EditingControl.Text = value.ToString();
             g.NotifyCurrentCellDirty(true);
-            bool ended = g.EndEdit();
-            if (!ended) g.CancelEdit();
-            return ended;
+            if (g.EndEdit()) return null;
+            string error = g.Rows[row].ErrorText;
+            g.CancelEdit();
+            g.Rows[row].ErrorText = "";
+            return error;
         });
 
         // Runs a handler on the UI thread and closes each modal box it opens; returns "caption: text" of each.
