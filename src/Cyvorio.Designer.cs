@@ -297,7 +297,6 @@ namespace WindowsFormsApp1
             this.dataGridView1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.dataGridView1.Location = new System.Drawing.Point(12, 84);
             this.dataGridView1.Name = "dataGridView1";
-            this.dataGridView1.RowHeadersVisible = false;
             this.dataGridView1.Size = new System.Drawing.Size(1240, 140);
             this.dataGridView1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridView1_MouseDownSelectRow);
             // 
@@ -365,8 +364,7 @@ namespace WindowsFormsApp1
             this.dataGridView2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.dataGridView2.Location = new System.Drawing.Point(12, 258);
             this.dataGridView2.Name = "dataGridView2";
-            this.dataGridView2.RowHeadersVisible = false;
-            this.dataGridView2.Size = new System.Drawing.Size(1240, 260);
+            this.dataGridView2.Size = new System.Drawing.Size(1240, 170);
             this.dataGridView2.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView2_CellClick);
             this.dataGridView2.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView2_CellEndEdit);
             this.dataGridView2.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.dataGridView2_CellValidating);
@@ -474,8 +472,7 @@ namespace WindowsFormsApp1
             this.dataGridView3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.dataGridView3.Location = new System.Drawing.Point(3, 32);
             this.dataGridView3.Name = "dataGridView3";
-            this.dataGridView3.RowHeadersVisible = false;
-            this.dataGridView3.Size = new System.Drawing.Size(1226, 194);
+            this.dataGridView3.Size = new System.Drawing.Size(1226, 284);
             this.dataGridView3.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView3_CellEndEdit);
             this.dataGridView3.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.dataGridView3_CellValidating);
             this.dataGridView3.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridView3_MouseDownSelectRow);
@@ -530,7 +527,6 @@ namespace WindowsFormsApp1
             this.dataGridViewSensors.ContextMenuStrip = this.sensorContextMenu;
             this.dataGridViewSensors.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridViewSensors.Name = "dataGridViewSensors";
-            this.dataGridViewSensors.RowHeadersVisible = false;
             this.dataGridViewSensors.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewSensors_CellClick);
             this.dataGridViewSensors.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridViewSensors_MouseDown);
             // 
@@ -685,10 +681,10 @@ namespace WindowsFormsApp1
             | System.Windows.Forms.AnchorStyles.Right)));
             this.tabControlParams.Controls.Add(this.tabPageParameters);
             this.tabControlParams.Controls.Add(this.tabPageSensors);
-            this.tabControlParams.Location = new System.Drawing.Point(12, 528);
+            this.tabControlParams.Location = new System.Drawing.Point(12, 438);
             this.tabControlParams.Name = "tabControlParams";
             this.tabControlParams.SelectedIndex = 0;
-            this.tabControlParams.Size = new System.Drawing.Size(1240, 255);
+            this.tabControlParams.Size = new System.Drawing.Size(1240, 345);
             this.tabControlParams.TabIndex = 6;
             this.tabControlParams.SelectedIndexChanged += new System.EventHandler(this.tabControlParams_SelectedIndexChanged);
             // 
@@ -698,7 +694,7 @@ namespace WindowsFormsApp1
             this.tabPageParameters.Controls.Add(this.textBox3);
             this.tabPageParameters.Name = "tabPageParameters";
             this.tabPageParameters.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPageParameters.Size = new System.Drawing.Size(1232, 229);
+            this.tabPageParameters.Size = new System.Drawing.Size(1232, 319);
             this.tabPageParameters.TabIndex = 0;
             this.tabPageParameters.Text = "Parameters";
             this.tabPageParameters.UseVisualStyleBackColor = true;
@@ -708,7 +704,7 @@ namespace WindowsFormsApp1
             this.tabPageSensors.Controls.Add(this.dataGridViewSensors);
             this.tabPageSensors.Name = "tabPageSensors";
             this.tabPageSensors.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPageSensors.Size = new System.Drawing.Size(1232, 229);
+            this.tabPageSensors.Size = new System.Drawing.Size(1232, 319);
             this.tabPageSensors.TabIndex = 1;
             this.tabPageSensors.Text = "Sensors";
             this.tabPageSensors.UseVisualStyleBackColor = true;
