@@ -38,6 +38,7 @@ namespace ArtNetNode
         public string LongName = "ArtNetNode stand-in with RDM fixtures";
 
         public List<string> Log = new List<string>();
+        public bool Echo = true;         // also print each log line; tests keep to the list
         public List<RdmRequest> Requests = new List<RdmRequest>();
 
         private Socket socket;
@@ -80,7 +81,7 @@ namespace ArtNetNode
         private void Write(string line)
         {
             lock (Log) Log.Add(line);
-            Console.Out.WriteLine(line);
+            if (Echo) Console.Out.WriteLine(line);
         }
 
         private void ReceiveLoop()

@@ -18,7 +18,7 @@ namespace Cyvorio.Tests
     public sealed class FormFixture : IDisposable
     {
         public const string NodeAddress = "127.0.0.2";
-        public readonly Node Node = new Node(NodeAddress);
+        public readonly Node Node = new Node(NodeAddress) { Echo = false };
         public WindowsFormsApp1.Cyvorio Form;
         private readonly Thread ui;
 
