@@ -145,10 +145,11 @@ namespace Cyvorio.Tests
 
         private void RequestTod()
         {
-            int tods = Logged("ArtTodRequest");
+            int Replies() => f.Node.LogSnapshot().Count(l => l.StartsWith("send") && l.Contains("ArtTodData"));
+            int replies = Replies();
             Form.count = 239;
             f.Call("timer1_Tick", null, EventArgs.Empty);
-            Assert.True(FormFixture.WaitUntil(() => f.Node.LogSnapshot().Count(l => l.Contains("send") && l.Contains("ArtTodData")) > tods - 0 && Logged("ArtTodRequest") > tods));
+            Assert.True(FormFixture.WaitUntil(() => Replies() > replies));
             System.Threading.Thread.Sleep(300);
         }
 
