@@ -60,11 +60,11 @@ namespace WindowsFormsApp1
                 }
                 // Walks every fixture seen on every node. Requests build up over several ticks,
                 // with one chain step per tick per fixture.
-                foreach (rdmnode.ArtnetReply a in rdmmasterlist)
+                foreach (rdmnode.ArtnetReply a in rdmmasterlist.ToArray())
                 {
                     if (a.UidList.Count != 0)
                     {
-                        foreach (rdmnode.uid b in a.UidList)
+                        foreach (rdmnode.uid b in a.UidList.ToArray())
                         {
                             // A fixture with no recorded time has never answered, so nothing is
                             // asked of it.
@@ -163,7 +163,7 @@ namespace WindowsFormsApp1
                                     // two bytes, with parameters[0] and parameters[1] as given.
                                     if (b.Supportedparameters.Count > 0)
                                     {
-                                        foreach (rdmnode.supportedparameter sp in b.Supportedparameters)
+                                        foreach (rdmnode.supportedparameter sp in b.Supportedparameters.ToArray())
                                         {
                                             // These parameter pairs are excluded from the
                                             // follow-up requests below.

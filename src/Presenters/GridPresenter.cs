@@ -105,7 +105,7 @@ namespace WindowsFormsApp1.Presenters
                 if (item.UidList == null || item.UidList.Count == 0)
                     continue;
 
-                foreach (var uid in item.UidList)
+                foreach (var uid in item.UidList.ToArray())
                 {
                     nodesGrid.Rows.Add();
                     nodesGrid.Rows[sayac].Cells[0].Value = sayac + 1;
