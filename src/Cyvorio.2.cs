@@ -114,44 +114,47 @@ namespace WindowsFormsApp1
                                         // Yeni device_info değerini listeye ata
                                         rdmmasterlist[i].UidList[j].Device_Info.Add(device_info_value);
 
-                                        foreach (DataGridViewRow row in dataGridView2.Rows)
+                                        dataGridView2.Invoke((MethodInvoker)delegate
                                         {
-                                            existingUid = $"{row.Cells[9].Value}"; // Mevcut UID'i al
-                                            // The UID is formatted as four hex digits, a colon,
-                                            // then eight hex digits, for example "1A2B:00000001".
-                                            // It must match the text in column 9 exactly,
-                                            // including upper case, for the row to be found.
-                                            rdmuid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
-                                                     $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
-                                                     $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
-                                                     $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
-                                                     $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
-                                                     $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";// Yeni UID'i al
-                                            if (existingUid == rdmuid)
+                                            foreach (DataGridViewRow row in dataGridView2.Rows)
                                             {
-                                                // Column 12 shows the combined port address:
-                                                // SwOut[0] in bits 0-3, Sub in bits 4-7 and SubH in
-                                                // bits 8-11. The shift binds tighter than &, and &
-                                                // binds tighter than |, so each part is masked after
-                                                // shifting. For example, SwOut[0]=0x03, Sub=0x2 and
-                                                // SubH=0x1 give 0x123 = 291.
-                                                dataGridView2.Rows[row.Index].Cells[12].Value =
-                                                    rdmmasterlist[i].SwOut[0] & 0x0Fu |
-                                                    (uint)rdmmasterlist[i].Sub << 4 & 0x00F0 |
-                                                    (uint)rdmmasterlist[i].SubH << 8 & 0x0F00; // Birleştirilmiş değer;
-                                                // The start address is rebuilt big-endian from H and
-                                                // L. For example, H=0x01 and L=0x2C give 300.
-                                                dataGridView2.Rows[row.Index].Cells[13].Value =
-                                                    (rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_Start_AddressL & 0xFFu) |
-                                                    ((uint)rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_Start_AddressH << 8 & 0xFF00);
-                                                // The footprint uses the same H/L packing as the
-                                                // start address. For example, H=0x00 and L=0x04 give
-                                                // 4.
-                                                dataGridView2.Rows[row.Index].Cells[14].Value =
-                                                    (rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_FootprintL & 0xFFu) |
-                                                    ((uint)rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_FootprintH << 8 & 0xFF00);
+                                                existingUid = $"{row.Cells[9].Value}"; // Mevcut UID'i al
+                                                // The UID is formatted as four hex digits, a colon,
+                                                // then eight hex digits, for example "1A2B:00000001".
+                                                // It must match the text in column 9 exactly,
+                                                // including upper case, for the row to be found.
+                                                rdmuid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
+                                                         $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";// Yeni UID'i al
+                                                if (existingUid == rdmuid)
+                                                {
+                                                    // Column 12 shows the combined port address:
+                                                    // SwOut[0] in bits 0-3, Sub in bits 4-7 and SubH in
+                                                    // bits 8-11. The shift binds tighter than &, and &
+                                                    // binds tighter than |, so each part is masked after
+                                                    // shifting. For example, SwOut[0]=0x03, Sub=0x2 and
+                                                    // SubH=0x1 give 0x123 = 291.
+                                                    dataGridView2.Rows[row.Index].Cells[12].Value =
+                                                        rdmmasterlist[i].SwOut[0] & 0x0Fu |
+                                                        (uint)rdmmasterlist[i].Sub << 4 & 0x00F0 |
+                                                        (uint)rdmmasterlist[i].SubH << 8 & 0x0F00; // Birleştirilmiş değer;
+                                                    // The start address is rebuilt big-endian from H and
+                                                    // L. For example, H=0x01 and L=0x2C give 300.
+                                                    dataGridView2.Rows[row.Index].Cells[13].Value =
+                                                        (rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_Start_AddressL & 0xFFu) |
+                                                        ((uint)rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_Start_AddressH << 8 & 0xFF00);
+                                                    // The footprint uses the same H/L packing as the
+                                                    // start address. For example, H=0x00 and L=0x04 give
+                                                    // 4.
+                                                    dataGridView2.Rows[row.Index].Cells[14].Value =
+                                                        (rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_FootprintL & 0xFFu) |
+                                                        ((uint)rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_FootprintH << 8 & 0xFF00);
+                                                }
                                             }
-                                        }
+                                        });
                                     }
                                     else if (rdmmasterlist[i].UidList[j].Device_Info.Count > 0 &&
                                         // ArtnetReply'daki Device_Info ile yeni okunan device_info_value karşılaştırılıyor
@@ -181,29 +184,32 @@ namespace WindowsFormsApp1
                                         rdmmasterlist[i].UidList[j].Device_Info.Clear();
                                         rdmmasterlist[i].UidList[j].Device_Info.Add(device_info_value);
 
-                                        foreach (DataGridViewRow row in dataGridView2.Rows)
+                                        dataGridView2.Invoke((MethodInvoker)delegate
                                         {
-                                            existingUid = $"{row.Cells[9].Value}"; // Mevcut UID'i al
-                                            rdmuid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
-                                                     $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
-                                                     $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
-                                                     $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
-                                                     $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
-                                                     $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";// Yeni UID'i al
-                                            if (existingUid == rdmuid)
+                                            foreach (DataGridViewRow row in dataGridView2.Rows)
                                             {
-                                                dataGridView2.Rows[row.Index].Cells[12].Value =
-                                                    rdmmasterlist[i].SwOut[0] & 0x0Fu |
-                                                    (uint)rdmmasterlist[i].Sub << 4 & 0x00F0 |
-                                                    (uint)rdmmasterlist[i].SubH << 8 & 0x0F00; // Birleştirilmiş değer;
-                                                dataGridView2.Rows[row.Index].Cells[13].Value =
-                                                    (rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_Start_AddressL & 0xFFu) |
-                                                    ((uint)rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_Start_AddressH << 8 & 0xFF00);
-                                                dataGridView2.Rows[row.Index].Cells[14].Value =
-                                                    (rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_FootprintL & 0xFFu) |
-                                                    ((uint)rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_FootprintH << 8 & 0xFF00);
+                                                existingUid = $"{row.Cells[9].Value}"; // Mevcut UID'i al
+                                                rdmuid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
+                                                         $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";// Yeni UID'i al
+                                                if (existingUid == rdmuid)
+                                                {
+                                                    dataGridView2.Rows[row.Index].Cells[12].Value =
+                                                        rdmmasterlist[i].SwOut[0] & 0x0Fu |
+                                                        (uint)rdmmasterlist[i].Sub << 4 & 0x00F0 |
+                                                        (uint)rdmmasterlist[i].SubH << 8 & 0x0F00; // Birleştirilmiş değer;
+                                                    dataGridView2.Rows[row.Index].Cells[13].Value =
+                                                        (rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_Start_AddressL & 0xFFu) |
+                                                        ((uint)rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_Start_AddressH << 8 & 0xFF00);
+                                                    dataGridView2.Rows[row.Index].Cells[14].Value =
+                                                        (rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_FootprintL & 0xFFu) |
+                                                        ((uint)rdmmasterlist[i].UidList[j].Device_Info[0].DMX512_FootprintH << 8 & 0xFF00);
+                                                }
                                             }
-                                        }
+                                        });
                                     }
                                 }
                             }
@@ -263,60 +269,63 @@ namespace WindowsFormsApp1
                                     rdmmasterlist[i].UidList[j].Identifystatus.Clear();
                                     rdmmasterlist[i].UidList[j].Identifystatus.Add(Identifystatus);
 
-                                    foreach (DataGridViewRow row in dataGridView2.Rows)
+                                    dataGridView2.Invoke((MethodInvoker)delegate
                                     {
-                                        existingUid = $"{row.Cells[9].Value}"; // Mevcut UID'i al
-                                        rdmuid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
-                                                 $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
-                                                 $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
-                                                 $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
-                                                 $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
-                                                 $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";// Yeni UID'i al
-                                        if (existingUid == rdmuid) // UID'leri karşılaştırarak doğru satırı bulma
+                                        foreach (DataGridViewRow row in dataGridView2.Rows)
                                         {
-                                            // Only 0x00 and 0x01 are displayed. Any other value
-                                            // leaves the existing cell text unchanged.
-                                            if (Identifystatus.identify == 0x00)
-                                            {
-                                                dataGridView2.Rows[row.Index].Cells[11].Value = "[0x00] No";
-                                                //parameterlistview guncelle
-                                                UpdateParameterListViewCell(rdmuid, "Identify", "[0x00] No");
-                                            }
-                                            else if (Identifystatus.identify == 0x01)
-                                            {
-                                                dataGridView2.Rows[row.Index].Cells[11].Value = "[0x01] Yes";
-                                                //parameterlistview guncelle
-                                                UpdateParameterListViewCell(rdmuid, "Identify", "[0x01] Yes");
-                                            }
-                                        }
-                                    }
-                                    // patch ekranını güncelle
-                                    if (patch != null)
-                                    {
-                                        // The patch window uses its own columns: the UID is in
-                                        // column 4 and identify is in column 6.
-                                        foreach (DataGridViewRow row in patch.dataGridView1.Rows)
-                                        {
-                                            existingUid = $"{row.Cells[4].Value}"; // Mevcut UID'i al
+                                            existingUid = $"{row.Cells[9].Value}"; // Mevcut UID'i al
                                             rdmuid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
                                                      $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
                                                      $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
                                                      $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
                                                      $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
                                                      $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";// Yeni UID'i al
-                                            if (existingUid == rdmuid)
+                                            if (existingUid == rdmuid) // UID'leri karşılaştırarak doğru satırı bulma
                                             {
+                                                // Only 0x00 and 0x01 are displayed. Any other value
+                                                // leaves the existing cell text unchanged.
                                                 if (Identifystatus.identify == 0x00)
                                                 {
-                                                    patch.dataGridView1.Rows[row.Index].Cells[6].Value = "[0x00] No";
+                                                    dataGridView2.Rows[row.Index].Cells[11].Value = "[0x00] No";
+                                                    //parameterlistview guncelle
+                                                    UpdateParameterListViewCell(rdmuid, "Identify", "[0x00] No");
                                                 }
                                                 else if (Identifystatus.identify == 0x01)
                                                 {
-                                                    patch.dataGridView1.Rows[row.Index].Cells[6].Value = "[0x01] Yes";
+                                                    dataGridView2.Rows[row.Index].Cells[11].Value = "[0x01] Yes";
+                                                    //parameterlistview guncelle
+                                                    UpdateParameterListViewCell(rdmuid, "Identify", "[0x01] Yes");
                                                 }
                                             }
                                         }
-                                    }
+                                        // patch ekranını güncelle
+                                        if (patch != null)
+                                        {
+                                            // The patch window uses its own columns: the UID is in
+                                            // column 4 and identify is in column 6.
+                                            foreach (DataGridViewRow row in patch.dataGridView1.Rows)
+                                            {
+                                                existingUid = $"{row.Cells[4].Value}"; // Mevcut UID'i al
+                                                rdmuid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
+                                                         $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
+                                                         $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";// Yeni UID'i al
+                                                if (existingUid == rdmuid)
+                                                {
+                                                    if (Identifystatus.identify == 0x00)
+                                                    {
+                                                        patch.dataGridView1.Rows[row.Index].Cells[6].Value = "[0x00] No";
+                                                    }
+                                                    else if (Identifystatus.identify == 0x01)
+                                                    {
+                                                        patch.dataGridView1.Rows[row.Index].Cells[6].Value = "[0x01] Yes";
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    });
                                 }
                             }
                         }
