@@ -89,7 +89,7 @@ namespace Cyvorio.Tests
         // Poll, monitor until every fixture's data is read in, then pause: the state most jobs start from.
         public void Discover()
         {
-            bool Complete() => Ui(() => WindowsFormsApp1.Cyvorio.rdmmasterlist.Sum(n => n.UidList.Count(u =>
+            bool Complete() => Ui(() => WindowsFormsApp1.Cyvorio.rdmmasterlist.ToArray().Sum(n => n.UidList.ToArray().Count(u =>
                 u.Device_Info.Count > 0 && u.Identifystatus.Count > 0 && u.device_Labels.Count > 0 && u.Sensor_Definitions.Count == 2 && u.Commsstatus.Count > 0 &&
                 (u.Uid1 != 0x09 || (u.pwmFrequencies != null && u.pwmFrequencies.Count > 0 && u.gammaCorrections != null &&
                  u.gammaCorrections.Count > 0 && u.channelCounts != null && u.channelCounts.Count > 0 && u.ch5_Pwms.Count > 0 &&
@@ -97,7 +97,7 @@ namespace Cyvorio.Tests
             if (Complete()) return;
             WindowsFormsApp1.Cyvorio.count = 230;
             Ui(() => Menu("discoverDevicesToolStripMenuItem").PerformClick());
-            Assert.True(WaitUntil(Complete, 60000), "fixture data not read in " + string.Join(" | ", Ui(() => WindowsFormsApp1.Cyvorio.rdmmasterlist.SelectMany(n => n.UidList).Select(u =>
+            Assert.True(WaitUntil(Complete, 60000), "fixture data not read in " + string.Join(" | ", Ui(() => WindowsFormsApp1.Cyvorio.rdmmasterlist.ToArray().SelectMany(n => n.UidList.ToArray()).Select(u =>
                 $"{u.Uid1:X2}{u.Uid6}: di{u.Device_Info.Count} id{u.Identifystatus.Count} dl{u.device_Labels.Count} sd{u.Sensor_Definitions.Count} cs{u.Commsstatus.Count} pf{u.pwmFrequencies?.Count} g{u.gammaCorrections?.Count} cc{u.channelCounts?.Count} p{u.ch5_Pwms.Count} t{u.outputthresholds.Count} time{(DateTime.Now - u.time[0]).TotalSeconds:0}"))));
             Ui(() => Menu("pauseMonitoringToolStripMenuItem").PerformClick());
         }
@@ -105,7 +105,7 @@ namespace Cyvorio.Tests
         // Drops what the form stored of a fixture's changeable data, so that the next Discover reads it again.
         public void Forget(string uid) => Ui(() =>
         {
-            foreach (var u in WindowsFormsApp1.Cyvorio.rdmmasterlist.SelectMany(n => n.UidList)
+            foreach (var u in WindowsFormsApp1.Cyvorio.rdmmasterlist.ToArray().SelectMany(n => n.UidList.ToArray())
                 .Where(u => $"{u.Uid1:X2}{u.Uid2:X2}:{u.Uid3:X2}{u.Uid4:X2}{u.Uid5:X2}{u.Uid6:X2}" == uid))
             {
                 u.Device_Info.Clear(); u.device_Labels.Clear(); u.Identifystatus.Clear(); u.outputthresholds.Clear();

@@ -125,7 +125,7 @@ namespace Cyvorio.Tests
                 Assert.Equal(fx.StartAddress.ToString(), f.Cell("dataGridView2", row, 13));
                 Assert.Equal(fx.Footprint.ToString(), f.Cell("dataGridView2", row, 14));
             }
-            var stored = f.Ui(() => Form.rdmmasterlist.SelectMany(n => n.UidList).ToList());
+            var stored = f.Ui(() => Form.rdmmasterlist.ToArray().SelectMany(n => n.UidList.ToArray()).ToList());
             Assert.All(stored, u =>
             {
                 Assert.Equal("1.4.0 stand-in", System.Text.Encoding.ASCII.GetString(u.Soft_ver_label[0].textbyte));
@@ -161,7 +161,7 @@ namespace Cyvorio.Tests
             var gone = f.NodeFixture("7A70:00000003");
             f.Ui(() =>
             {
-                foreach (var u in Form.rdmmasterlist[0].UidList)
+                foreach (var u in Form.rdmmasterlist[0].UidList.ToArray())
                     u.time[0] = DateTime.Now.AddSeconds(u.Uid1 == 0x7A ? -121 : -100);
             });
             gone.InToD = false;
@@ -200,7 +200,7 @@ namespace Cyvorio.Tests
         public void TodDataIsMatchedOnPortAddressNetAndSenderIp()
         {
             f.Discover();
-            bool Known(byte last) => f.Ui(() => Form.rdmmasterlist[0].UidList.Any(u => u.Uid1 == 0x55 && u.Uid6 == last));
+            bool Known(byte last) => f.Ui(() => Form.rdmmasterlist[0].UidList.ToArray().Any(u => u.Uid1 == 0x55 && u.Uid6 == last));
             SendTod("127.0.0.3", 0, 0x01, new byte[] { 0x55, 0, 0, 0, 0, 1 });
             SendTod("127.0.0.2", 1, 0x01, new byte[] { 0x55, 0, 0, 0, 0, 2 });
             SendTod("127.0.0.2", 0, 0x02, new byte[] { 0x55, 0, 0, 0, 0, 3 });
@@ -229,14 +229,14 @@ namespace Cyvorio.Tests
                 f.Ui(() =>
                 {
                     var node = Form.rdmmasterlist[0];
-                    var uid = node.UidList.First(u => u.Uid6 == 2 && u.Uid1 == 0x09);
+                    var uid = node.UidList.ToArray().First(u => u.Uid6 == 2 && u.Uid1 == 0x09);
                     var packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.DEVICE_INFO, node, uid, null, 0x20);
                     f.Call("SendArtNetMessage", f.Call("CreateArtRDM", 49, node.SubH, node.Sub, node.SwOut[0], packet), "127.0.0.2");
                 });
                 Assert.True(FormFixture.WaitUntil(() => f.Node.LogSnapshot().Count(l => l.Contains("GET_RESPONSE 0x0060 " + fx.UidText)) > before));
                 System.Threading.Thread.Sleep(300);
             }
-            var infos = f.Ui(() => Form.rdmmasterlist[0].UidList.First(u => u.Uid6 == 2 && u.Uid1 == 0x09).Device_Info);
+            var infos = f.Ui(() => Form.rdmmasterlist[0].UidList.ToArray().First(u => u.Uid6 == 2 && u.Uid1 == 0x09).Device_Info);
             try
             {
                 GetDeviceInfo();
