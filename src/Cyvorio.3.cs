@@ -23,11 +23,11 @@ namespace WindowsFormsApp1
         /// </summary>
         private void dataGridView2_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            foreach (rdmnode.ArtnetReply item in rdmmasterlist)
+            foreach (rdmnode.ArtnetReply item in rdmmasterlist.ToArray())
             {
                 if (item.UidList.Count == 0) continue;
 
-                foreach (rdmnode.uid uidResponse in item.UidList)
+                foreach (rdmnode.uid uidResponse in item.UidList.ToArray())
                 {
                     // The UID text must match column 9 of dataGridView2 character for character:
                     // uppercase hex, with a colon after the second byte. For example, bytes 12 34

@@ -22,12 +22,12 @@ namespace WindowsFormsApp1 {
                 // "[0x00] No" send anything; any other text is ignored.
                 if (e.ColumnIndex == 11 && e.RowIndex != -1)
                 {
-                    foreach (var item in rdmmasterlist)//RUN RDM MASTER LIST
+                    foreach (var item in rdmmasterlist.ToArray())//RUN RDM MASTER LIST
                     {
                         if (item.UidList.Count != 0)//CHECK THAT THERE IS A UID DEVICE IN THE RDM MASTER LIST
                         {
 
-                            foreach (var item_uid in item.UidList)
+                            foreach (var item_uid in item.UidList.ToArray())
                             {
                                 // The UID is written as 4 hex digits, a colon, then 8 hex digits,
                                 // uppercase, which must match the text in column 9 exactly; this
@@ -93,12 +93,12 @@ namespace WindowsFormsApp1 {
                 }
                 else if (e.ColumnIndex == 13 && e.RowIndex != -1)
                 {
-                    foreach (var item in rdmmasterlist)//RUN RDM MASTER LIST
+                    foreach (var item in rdmmasterlist.ToArray())//RUN RDM MASTER LIST
                     {
                         if (item.UidList.Count != 0)//CHECK THAT THERE IS A UID DEVICE IN THE RDM MASTER LIST
                         {
 
-                            foreach (var item_uid in item.UidList)
+                            foreach (var item_uid in item.UidList.ToArray())
                             {
                                 var concatenatedUid1AndUid2 = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
                                 if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid1AndUid2)
@@ -142,12 +142,12 @@ namespace WindowsFormsApp1 {
                 }
                 else if (e.ColumnIndex == 8 && e.RowIndex != -1)
                 {
-                    foreach (var item in rdmmasterlist)//RUN RDM MASTER LIST
+                    foreach (var item in rdmmasterlist.ToArray())//RUN RDM MASTER LIST
                     {
                         if (item.UidList.Count != 0)//CHECK THAT THERE IS A UID DEVICE IN THE RDM MASTER LIST
                         {
 
-                            foreach (var item_uid in item.UidList)
+                            foreach (var item_uid in item.UidList.ToArray())
                             {
                                 concatenatedUid1AndUid2 = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
                                 if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid1AndUid2)

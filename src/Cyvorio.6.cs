@@ -42,11 +42,11 @@ namespace WindowsFormsApp1
                         // in column 1. The newer settings are matched on the marker in column 3.
                         if (dataGridView3.Rows[e.RowIndex].Cells[1].Value != null && dataGridView3.Rows[e.RowIndex].Cells[1].Value.ToString() == "Identify") //IDENTIFY
                         {
-                            foreach (var item in rdmmasterlist)
+                            foreach (var item in rdmmasterlist.ToArray())
                             {
                                 if (item.UidList.Count != 0)
                                 {
-                                    foreach (var item2 in item.UidList)
+                                    foreach (var item2 in item.UidList.ToArray())
                                     {
                                         // The UID is formatted the same way as row 8's text, so
                                         // the string compare picks out the target. For example,
@@ -114,11 +114,11 @@ namespace WindowsFormsApp1
                         }
                         else if (dataGridView3.Rows[e.RowIndex].Cells[1].Value != null && dataGridView3.Rows[e.RowIndex].Cells[1].Value.ToString() == "DMX Start Address") //DMX START ADDRESS
                         {
-                            foreach (var item in rdmmasterlist)
+                            foreach (var item in rdmmasterlist.ToArray())
                             {
                                 if (item.UidList.Count != 0)
                                 {
-                                    foreach (var item2 in item.UidList)
+                                    foreach (var item2 in item.UidList.ToArray())
                                     {
                                         concatenatedUid1AndUid2 = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
                                         // Unlike the Identify branch, row 8's value is not
@@ -165,11 +165,11 @@ namespace WindowsFormsApp1
                         }
                         else if (dataGridView3.Rows[e.RowIndex].Cells[1].Value.ToString() == "Device Label") //DEVICE LABEL
                         {
-                            foreach (var item in rdmmasterlist)
+                            foreach (var item in rdmmasterlist.ToArray())
                             {
                                 if (item.UidList.Count != 0)
                                 {
-                                    foreach (var item2 in item.UidList)
+                                    foreach (var item2 in item.UidList.ToArray())
                                     {
                                         concatenatedUid1AndUid2 = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
 
@@ -204,11 +204,11 @@ namespace WindowsFormsApp1
                         }
                         else if (string.Equals(labelCellValue, MarkerOutputThreshold, StringComparison.Ordinal))
                         {
-                            foreach (var item in rdmmasterlist)
+                            foreach (var item in rdmmasterlist.ToArray())
                             {
                                 if (item.UidList.Count != 0)
                                 {
-                                    foreach (var item2 in item.UidList)
+                                    foreach (var item2 in item.UidList.ToArray())
                                     {
                                         concatenatedUid1AndUid2 = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
                                         if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid1AndUid2)
@@ -247,7 +247,7 @@ namespace WindowsFormsApp1
                         }
                         else if (string.Equals(labelCellValue, MarkerCh5Pwm, StringComparison.Ordinal))
                         {
-                            foreach (var item in rdmmasterlist)
+                            foreach (var item in rdmmasterlist.ToArray())
                             {
                                 if (item.UidList.Count != 0)
                                 {

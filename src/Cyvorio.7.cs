@@ -344,11 +344,11 @@ namespace WindowsFormsApp1
         {
             try
             {
-                foreach (rdmnode.ArtnetReply a in rdmmasterlist)
+                foreach (rdmnode.ArtnetReply a in rdmmasterlist.ToArray())
                 {
                     if (a.UidList.Count != 0)
                     {
-                        foreach (rdmnode.uid b in a.UidList)
+                        foreach (rdmnode.uid b in a.UidList.ToArray())
                         {
                             
                             {
@@ -393,11 +393,11 @@ namespace WindowsFormsApp1
         {
             try
             {
-                foreach (rdmnode.ArtnetReply a in rdmmasterlist)
+                foreach (rdmnode.ArtnetReply a in rdmmasterlist.ToArray())
                 {
                     if (a.UidList.Count != 0)
                     {
-                        foreach (rdmnode.uid b in a.UidList)
+                        foreach (rdmnode.uid b in a.UidList.ToArray())
                         {
                           
                             {
@@ -454,11 +454,11 @@ namespace WindowsFormsApp1
         {
             try
             {
-                foreach (rdmnode.ArtnetReply a in rdmmasterlist)
+                foreach (rdmnode.ArtnetReply a in rdmmasterlist.ToArray())
                 {
                     if (a.UidList.Count != 0)
                     {
-                        foreach (rdmnode.uid b in a.UidList)
+                        foreach (rdmnode.uid b in a.UidList.ToArray())
                         {
                             
                             {
@@ -497,11 +497,11 @@ namespace WindowsFormsApp1
         {
             try
             {
-                foreach (rdmnode.ArtnetReply a in rdmmasterlist)
+                foreach (rdmnode.ArtnetReply a in rdmmasterlist.ToArray())
                 {
                     if (a.UidList.Count != 0)
                     {
-                        foreach (rdmnode.uid b in a.UidList)
+                        foreach (rdmnode.uid b in a.UidList.ToArray())
                         {
                      
                             {

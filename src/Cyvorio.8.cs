@@ -97,14 +97,14 @@ namespace WindowsFormsApp1
                 // restored list stays loaded even if the network fails partway.
                 try
                 {
-                    foreach (var reply in rdmmasterlist)
+                    foreach (var reply in rdmmasterlist.ToArray())
                     {
                         // Nodes without UIDs are skipped before the shared ipAddress and Ip fields
                         // are overwritten, so those fields end up holding the last polled node.
                         if (reply.UidList == null || reply.UidList.Count == 0) continue;
                         ipAddress = new IPAddress(reply.Ip);
                         Ip = ipAddress.ToString();
-                        foreach (var uidData in reply.UidList)
+                        foreach (var uidData in reply.UidList.ToArray())
                         {
                             List<byte> sensorNumbers = new List<byte>();
                             // Sensor numbers come from the explicit definitions first. Only
