@@ -23,7 +23,21 @@ namespace WindowsFormsApp1
     {
         public void recv(IAsyncResult res)
         {
-            received = udpClient.EndReceive(res, ref RemoteIpEndPoint);
+            try
+            {
+                received = udpClient.EndReceive(res, ref RemoteIpEndPoint);
+            }
+            catch (ObjectDisposedException)
+            {
+                // Soket kapatıldı; dinleme burada biter.
+                return;
+            }
+            catch (SocketException)
+            {
+                // Bağlantı sıfırlama (ICMP) gibi bir alma hatası yalnız bu datagramı atlar.
+                udpClient.BeginReceive(recv, null);
+                return;
+            }
 
             // Art-Net carries its opcode little-endian in bytes 8 and 9, so 0x00,0x21 is opcode
             // 0x2100 (ArtPollReply). The length check keeps both index reads inside the buffer.
@@ -402,11 +416,13 @@ namespace WindowsFormsApp1
                                         }
 
                                         // Description
-                                        int descStartIndex = 12;
+                                        // Byte 12 is the recorded-value support flag, so the
+                                        // description starts at byte 13.
+                                        int descStartIndex = 13;
                                         if (artRDM.rdm_packetVal.parameter_data.Length > descStartIndex)
                                         {
-                                            // The description is whatever follows byte 12. For
-                                            // example, 20 bytes of data give an 8-byte
+                                            // The description is whatever follows byte 13. For
+                                            // example, 21 bytes of data give an 8-byte
                                             // description.
                                             int descLength = artRDM.rdm_packetVal.parameter_data.Length - descStartIndex;
                                             def.description = new byte[descLength];
@@ -479,39 +495,42 @@ namespace WindowsFormsApp1
                                         if (index >= 0) list[index] = val;
                                         else list.Add(val);
 
-                                        // UI güncellemesi
+                                        // UI güncellemesi, UI iş parçacığında
                                         try
                                         {
-                                            if (dataGridViewSensors != null && dataGridViewSensors.Rows.Count > 0)
+                                            dataGridViewSensors.Invoke((MethodInvoker)delegate
                                             {
-                                                // A sensor row is updated only when a definition for
-                                                // that sensor is already stored, because unit,
-                                                // prefix and type come from it. Until then the value
-                                                // is stored but not shown.
-                                                var defIndex = rdmmasterlist[i].UidList[j].Sensor_Definitions.FindIndex(d => d.sensor_number == val.sensor_number);
-                                                if (defIndex >= 0)
+                                                if (dataGridViewSensors != null && dataGridViewSensors.Rows.Count > 0)
                                                 {
-                                                    var definition = rdmmasterlist[i].UidList[j].Sensor_Definitions[defIndex];
-                                                    foreach (DataGridViewRow row in dataGridViewSensors.Rows)
+                                                    // A sensor row is updated only when a definition for
+                                                    // that sensor is already stored, because unit,
+                                                    // prefix and type come from it. Until then the value
+                                                    // is stored but not shown.
+                                                    var defIndex = rdmmasterlist[i].UidList[j].Sensor_Definitions.FindIndex(d => d.sensor_number == val.sensor_number);
+                                                    if (defIndex >= 0)
                                                     {
-                                                        // Rows with no sensor number in column 0 are skipped
-                                                        // so that Convert.ToByte is not given null.
-                                                        if (row.Cells[0]?.Value == null) continue;
-                                                        var cellSensor = Convert.ToByte(row.Cells[0].Value);
-                                                        if (cellSensor == val.sensor_number)
+                                                        var definition = rdmmasterlist[i].UidList[j].Sensor_Definitions[defIndex];
+                                                        foreach (DataGridViewRow row in dataGridViewSensors.Rows)
                                                         {
-                                                            row.Cells[6].Value = FormatValue2(val.lowest_value, definition.unit, definition.prefix, definition.sensor_type);
-                                                            row.Cells[7].Value = FormatValue2(val.present_value, definition.unit, definition.prefix, definition.sensor_type);
-                                                            row.Cells[8].Value = FormatValue2(val.highest_value, definition.unit, definition.prefix, definition.sensor_type);
-                                                            row.Cells[11].Value = FormatValue2(val.recorded_value, definition.unit, definition.prefix, definition.sensor_type);
-                                                            ApplySensorRowColor(row);
-                                                            break;
+                                                            // Rows with no sensor number in column 0 are skipped
+                                                            // so that Convert.ToByte is not given null.
+                                                            if (row.Cells[0]?.Value == null) continue;
+                                                            var cellSensor = Convert.ToByte(row.Cells[0].Value);
+                                                            if (cellSensor == val.sensor_number)
+                                                            {
+                                                                row.Cells[6].Value = FormatValue2(val.lowest_value, definition.unit, definition.prefix, definition.sensor_type);
+                                                                row.Cells[7].Value = FormatValue2(val.present_value, definition.unit, definition.prefix, definition.sensor_type);
+                                                                row.Cells[8].Value = FormatValue2(val.highest_value, definition.unit, definition.prefix, definition.sensor_type);
+                                                                row.Cells[11].Value = FormatValue2(val.recorded_value, definition.unit, definition.prefix, definition.sensor_type);
+                                                                ApplySensorRowColor(row);
+                                                                break;
+                                                            }
                                                         }
                                                     }
                                                 }
-                                            }
+                                            });
                                         }
-                                        catch { }
+                                        catch (Exception ex) { Debug.WriteLine($"Sensor tablosu güncelleme hatası: {ex.Message}"); }
                                     }
                                 }
                             }

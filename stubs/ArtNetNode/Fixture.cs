@@ -99,6 +99,7 @@ namespace ArtNetNode
                     if (s == null) return null;
                     var r = new List<byte> { s.Number, s.Type, s.Unit, s.Prefix };
                     r.AddRange(Be(s.RangeMin)); r.AddRange(Be(s.RangeMax)); r.AddRange(Be(s.NormalMin)); r.AddRange(Be(s.NormalMax));
+                    r.Add(0x03); // recorded value and lowest/highest supported
                     r.AddRange(Encoding.ASCII.GetBytes(s.Description ?? ""));
                     return r.ToArray();
                 }
