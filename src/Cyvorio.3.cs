@@ -210,7 +210,7 @@ namespace WindowsFormsApp1
                             dataGridView3.Rows[uidproportiesID - 1].Cells[3].ReadOnly = true;
                             dataGridView3.Rows[uidproportiesID - 1].Cells[0].Value = uidproportiesID;
                             dataGridView3.Rows[uidproportiesID - 1].Cells[1].Value = "Product Category";
-                            dataGridView3.Rows[uidproportiesID - 1].Cells[2].Value = "[0x" + uidResponse.Device_Info[0].Product_CategoryH.ToString("X2") + uidResponse.Device_Info[0].Product_CategoryL.ToString("X2") + "Fixture : Fixed";
+                            dataGridView3.Rows[uidproportiesID - 1].Cells[2].Value = "[0x" + uidResponse.Device_Info[0].Product_CategoryH.ToString("X2") + uidResponse.Device_Info[0].Product_CategoryL.ToString("X2") + "]" + (uidResponse.Device_Info[0].Product_CategoryH == 0x01 && uidResponse.Device_Info[0].Product_CategoryL == 0x01 ? " Fixture : Fixed" : "");
                             dataGridView3.Rows[uidproportiesID - 1].Cells[3].Value = "[0x0060] Get:DeviceInfo";
 
                             uidproportiesID++;
@@ -243,7 +243,7 @@ namespace WindowsFormsApp1
                             dataGridView3.Rows[uidproportiesID - 1].Cells[3].Value = "[0x0060] Get:DeviceInfo";
                         }
 
-                        if (uidResponse.Soft_ver_label.Count > 0)
+                        if (uidResponse.Soft_ver_label.Count > 0 && uidResponse.Device_Info.Count > 0)
                         {
                             uidproportiesID++;
                             dataGridView3.Rows.Add();
@@ -266,7 +266,7 @@ namespace WindowsFormsApp1
                             dataGridView3.Rows[uidproportiesID - 1].Cells[3].ReadOnly = true;
                             dataGridView3.Rows[uidproportiesID - 1].Cells[0].Value = uidproportiesID;
                             dataGridView3.Rows[uidproportiesID - 1].Cells[1].Value = "Sub-Device Count";
-                            dataGridView3.Rows[uidproportiesID - 1].Cells[2].Value = uidResponse.Device_Info[0].Sub_Device_CountH.ToString() + "." + uidResponse.Device_Info[0].Sub_Device_CountL.ToString("X2");
+                            dataGridView3.Rows[uidproportiesID - 1].Cells[2].Value = ((uidResponse.Device_Info[0].Sub_Device_CountH << 8) | uidResponse.Device_Info[0].Sub_Device_CountL).ToString();
                             dataGridView3.Rows[uidproportiesID - 1].Cells[3].Value = "[0x0060] Get:DeviceInfo";
                         }
 

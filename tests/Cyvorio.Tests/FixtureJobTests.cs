@@ -50,6 +50,11 @@ namespace Cyvorio.Tests
             Assert.Equal("Temperature", f.Cell("dataGridViewSensors", 0, 2));
             Assert.Equal("Voltage", f.Cell("dataGridViewSensors", 1, 3));
             Assert.Equal("22 V DC", f.Cell("dataGridViewSensors", 1, 5));
+
+            // A software version label without DEVICE_INFO stored.
+            f.Forget(Uid);
+            f.SelectDevice(Uid);
+            Assert.Equal(Uid, Param("Unique ID"));
         }
 
         [Fact]
