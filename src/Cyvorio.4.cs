@@ -72,8 +72,8 @@ namespace WindowsFormsApp1
         }
 
         /// <summary>
-        /// ContextMenu (Sağ Tık) üzerinden: seçili sensör satırı için RECORD_SENSORS komutunu gönderir
-        /// ve ardından "Sensor Values" request'ini gönderir.
+        /// ContextMenu (Sağ Tık) üzerinden: seçili sensör satırı için SENSOR_VALUE SET (sensörü sıfırla)
+        /// komutunu gönderir ve ardından "Sensor Values" request'ini gönderir.
         /// </summary>
         private void SensorContextMenu_ClearSensor_Click(object sender, EventArgs e)
         {
@@ -100,8 +100,8 @@ namespace WindowsFormsApp1
                         if (uidStr == selectedUid)
                         {
                             byte[] pramval = new byte[] { photodiode };
-                            // request record sensors
-                            rdm_Packet = rdm_parameter(rdm_properties.RECORD_SENSORS, item, uid, pramval, 48);
+                            // reset sensor: SET SENSOR_VALUE
+                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, pramval, 48);
                             ipAddress = new IPAddress(item.Ip);
                             Ip = ipAddress.ToString();
                             SendArtNetMessage(CreateArtRDM(0x0032, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);

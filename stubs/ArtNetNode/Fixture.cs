@@ -136,6 +136,12 @@ namespace ArtNetNode
                 case 0x00F0:
                     if (data.Length != 2) return false;
                     StartAddress = (ushort)((data[0] << 8) | data[1]); return true;
+                case 0x0201: // SENSOR_VALUE: resets lowest, highest and recorded to the present value
+                    if (data.Length != 1) return false;
+                    var reset = data[0] == 0xFF ? Sensors : Sensors.Where(s => s.Number == data[0]).ToList();
+                    if (reset.Count == 0) return false;
+                    foreach (var s in reset) s.Lowest = s.Highest = s.Recorded = s.Present;
+                    return true;
                 case 0x0202: // RECORD_SENSORS
                     if (data.Length != 1) return false;
                     var targets = data[0] == 0xFF ? Sensors : Sensors.Where(s => s.Number == data[0]).ToList();

@@ -195,15 +195,18 @@ namespace Cyvorio.Tests
                 Assert.Equal(new byte[] { 0 }, f.Sent(0x20, 0x0201, () => f.Raise(f.Grid("dataGridViewSensors"), "OnCellClick", new DataGridViewCellEventArgs(1, 0))));
 
                 node.Sensors[1].Recorded = short.MinValue;
+                node.Sensors[1].Lowest = short.MinValue;
                 RightClick("dataGridViewSensors", 1);
                 var menu = f.Ui(() => f.Grid("dataGridViewSensors").ContextMenuStrip.Items.Cast<ToolStripItem>().ToArray());
-                foreach (int item in new[] { 0, 1 })
+                // Record sends RECORD_SENSORS, Clear resets the sensor with SET SENSOR_VALUE.
+                foreach (var (item, pid) in new[] { (0, (ushort)0x0202), (1, (ushort)0x0201) })
                 {
                     byte[] value = null;
-                    Assert.Equal(new byte[] { 1 }, f.Sent(0x30, 0x0202, () => value = f.Sent(0x20, 0x0201, () => f.Ui(() => menu[item].PerformClick()))));
+                    Assert.Equal(new byte[] { 1 }, f.Sent(0x30, pid, () => value = f.Sent(0x20, 0x0201, () => f.Ui(() => menu[item].PerformClick()))));
                     Assert.Equal(new byte[] { 1 }, value);
                 }
                 Assert.NotEqual(short.MinValue, node.Sensors[1].Recorded);
+                Assert.NotEqual(short.MinValue, node.Sensors[1].Lowest);
                 Assert.Equal(new byte[] { 1 }, f.Sent(0x20, 0x0201, () => f.Ui(() => menu[2].PerformClick())));
             }
             finally
