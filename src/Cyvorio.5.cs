@@ -105,10 +105,9 @@ namespace WindowsFormsApp1 {
                                 {
                                     rdm_Packet = new rdm_packet_s();
                                     startaddress = new byte[2];
-                                    // Convert.ToUInt32 throws on a negative or non-numeric cell
-                                    // value; the validating handler rejects non-integers for this
-                                    // column, but a negative number still passes it and reaches
-                                    // this conversion.
+                                    // The validating handler rejects non-integers and negative
+                                    // numbers for this column, so Convert.ToUInt32 gets a value
+                                    // it can read.
                                     if (!(Convert.ToUInt32(dataGridView2.Rows[e.RowIndex].Cells[e.ColumnIndex].Value) > 65535))
                                     {
                                         // Values above 65535 are clamped to 65535 instead of
@@ -186,8 +185,8 @@ namespace WindowsFormsApp1 {
         }
 
         /// <summary>
-        /// Columns 13 and 14 accept only values that int.TryParse reads; the edit is blocked until
-        /// the entry parses, and the row shows the error text.
+        /// Columns 13 and 14 accept only values that int.TryParse reads, and column 13 no negative
+        /// ones; the edit is blocked until the entry passes, and the row shows the error text.
         /// </summary>
         private void dataGridView2_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
@@ -196,7 +195,7 @@ namespace WindowsFormsApp1 {
                  string enteredValue = e.FormattedValue.ToString();
                  int intValue;
 
-                 if (!int.TryParse(enteredValue, out intValue))
+                 if (!int.TryParse(enteredValue, out intValue) || intValue < 0)
                  {
                       dataGridView2.Rows[e.RowIndex].ErrorText = "Sadece sayı girilebilir!";
                       e.Cancel = true;

@@ -128,9 +128,8 @@ namespace WindowsFormsApp1
                                         {
                                             rdm_Packet = new rdm_packet_s();
                                             startaddress = new byte[2];
-                                            // Values above 65535 are clamped to 65535. A negative
-                                            // or non-numeric value makes Convert.ToUInt32 throw,
-                                            // and nothing here catches it.
+                                            // Values above 65535 are clamped to 65535. Negative and
+                                            // non-numeric values are refused by CellValidating.
                                             if (!(System.Convert.ToUInt32(dataGridView3.Rows[e.RowIndex].Cells[e.ColumnIndex].Value) > 65535))
                                             {
                                                 startaddress = BitConverter.GetBytes(System.Convert.ToUInt16(dataGridView3.Rows[e.RowIndex].Cells[e.ColumnIndex].Value));
@@ -221,9 +220,9 @@ namespace WindowsFormsApp1
                                             {
                                                 if (string.Equals(dataGridView3.Rows[i].Cells[3].Value?.ToString(), MarkerOutputThreshold, StringComparison.Ordinal))
                                                 {
-                                                    // Only the low byte of the UInt16 is kept, so 300 is
-                                                    // sent as 44 (300 - 256). A value that is empty,
-                                                    // negative or above 65535 throws here.
+                                                    // Only the low byte of the UInt16 is kept;
+                                                    // CellValidating refuses edits outside 0-255, so the
+                                                    // low byte is the whole value.
                                                     byteList.Add(BitConverter.GetBytes(System.Convert.ToUInt16(dataGridView3.Rows[i].Cells[2].Value))[0]);
                                                 }
                                             }
@@ -443,7 +442,7 @@ namespace WindowsFormsApp1
 
         /// <summary>
         /// Rejects bad input before CellEndEdit runs. Setting e.Cancel keeps the editor open.
-        /// Threshold, Start Address and Label are not checked here.
+        /// Label is not checked here.
         /// </summary>
         private void dataGridView3_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
@@ -473,6 +472,34 @@ namespace WindowsFormsApp1
                     if (!int.TryParse(input, out int value) || value < 1 || value > 4)
                     {
                         row.ErrorText = "Lütfen 1-4 arasında bir sayı girin.";
+                        e.Cancel = true;
+                    }
+                    else
+                    {
+                        row.ErrorText = string.Empty;
+                    }
+                }
+                else if (string.Equals(labelCellValue, MarkerOutputThreshold, StringComparison.Ordinal))
+                {
+                    string input = e.FormattedValue?.ToString() ?? string.Empty;
+                    // Eşik cihaza tek bayt olarak gider.
+                    if (!int.TryParse(input, out int value) || value < 0 || value > 255)
+                    {
+                        row.ErrorText = "Lütfen 0-255 arasında bir sayı girin.";
+                        e.Cancel = true;
+                    }
+                    else
+                    {
+                        row.ErrorText = string.Empty;
+                    }
+                }
+                else if (row.Cells[1].Value?.ToString() == "DMX Start Address")
+                {
+                    string input = e.FormattedValue?.ToString() ?? string.Empty;
+                    // 65535 üstü CellEndEdit'te sınırlanır; negatif ve sayı olmayan değer reddedilir.
+                    if (!int.TryParse(input, out int value) || value < 0)
+                    {
+                        row.ErrorText = "Sadece sayı girilebilir!";
                         e.Cancel = true;
                     }
                     else

@@ -82,13 +82,14 @@ namespace Cyvorio.Tests
                 Assert.Equal("42", f.Cell("dataGridView2", row, 13));
 
                 // Mono's grid refuses "abc" for a cell holding a number before CellValidating runs;
-                // the handler's own refusal is raised directly for both number columns.
+                // the handler's own refusal is raised directly for both number columns, and for a
+                // negative start address.
                 Assert.NotNull(f.Edit("dataGridView2", row, 13, "abc"));
-                foreach (int col in new[] { 13, 14 })
+                foreach (var (col, text) in new[] { (13, "abc"), (14, "abc"), (13, "-5") })
                 {
                     var args = (DataGridViewCellValidatingEventArgs)typeof(DataGridViewCellValidatingEventArgs)
                         .GetConstructors(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                        .Single(c => c.GetParameters().Length == 3).Invoke(new object[] { col, row, "abc" });
+                        .Single(c => c.GetParameters().Length == 3).Invoke(new object[] { col, row, text });
                     f.Raise(f.Grid("dataGridView2"), "OnCellValidating", args);
                     Assert.True(args.Cancel);
                     Assert.Equal("Sadece sayı girilebilir!", f.Ui(() => f.Grid("dataGridView2").Rows[row].ErrorText));
@@ -117,12 +118,14 @@ namespace Cyvorio.Tests
 
                 Assert.Null(f.Edit("dataGridView3", ParamRow("DMX Start Address"), 2, "100"));
                 Assert.True(FormFixture.WaitUntil(() => node.StartAddress == 100 && Param("DMX Start Address") == "100"));
+                Assert.Equal("Sadece sayı girilebilir!", f.Edit("dataGridView3", ParamRow("DMX Start Address"), 2, "-5"));
                 Assert.Null(f.Edit("dataGridView3", ParamRow("Device Label"), 2, "Param label"));
                 Assert.True(FormFixture.WaitUntil(() => node.DeviceLabel == "Param label"));
 
                 Assert.Equal(new byte[] { 10, 100, 5, 95, 10, 90, 15, 85 },
                     f.Sent(0x30, 0x8001, () => Assert.Null(f.Edit("dataGridView3", ParamRow("Port 1 Min Thresh Hold"), 2, "10"))));
                 Assert.True(FormFixture.WaitUntil(() => node.Thresholds[0][0] == 10));
+                Assert.Equal("Lütfen 0-255 arasında bir sayı girin.", f.Edit("dataGridView3", ParamRow("Port 1 Max Thresh Hold"), 2, "300"));
 
                 Assert.Equal(new byte[] { 60, 25, 50, 75 },
                     f.Sent(0x30, 0x8002, () => Assert.Null(f.Edit("dataGridView3", ParamRow("CH5 PWM 1"), 2, "60"))));
