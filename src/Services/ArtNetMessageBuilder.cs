@@ -85,7 +85,7 @@ namespace WindowsFormsApp1.Services
             data[20] = 0;
             data[21] = net;
             data[22] = 0;  // Command
-            data[23] = (byte)((address2 & 0x00FF) | ((address1 << 8) & 0xFF00)); // Address
+            data[23] = (byte)((address2 & 0x0F) | ((address1 << 4) & 0xF0)); // Address: Sub-Net üst, Universe alt dörtlü
 
             // RDM package
             data[24] = rdmPacket.sub_start_code;

@@ -48,6 +48,8 @@ namespace Cyvorio.Tests
             Assert.Equal("Art-Net\0", Encoding.ASCII.GetString(get, 0, 8));
             Assert.Equal(new byte[] { 0x00, 0x83, 0x00, 14 }, get.Skip(8).Take(4));
             Assert.Equal(1, get[23]);
+            // Sub-Net 2, Universe 3: the address byte is 0x23.
+            Assert.Equal(0x23, ArtNetMessageBuilder.BuildArtRdm(49, 0, 2, 3, rdm_parameter(rdm_properties.IDENTIFY_DEVICE, Node, Fixture))[23]);
             Assert.Equal(new byte[] { 0x01, 24, 0x09, 0x34, 0, 0, 0, 1, 0x09, 0x34, 0, 0, 0, 0 }, get.Skip(24).Take(14));
             Assert.Equal(new byte[] { 0x20, 0x10, 0x00, 0 }, get.Skip(43).Take(4));
             int sum = 0xCC + get.Skip(24).Take(23).Sum(b => b);
