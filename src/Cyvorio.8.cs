@@ -93,79 +93,82 @@ namespace WindowsFormsApp1
                     }
                 }
                 
-                // Polling errors are swallowed here so they never reach the outer catch, and the
-                // restored list stays loaded even if the network fails partway.
-                try
+                // Sensör değerleri bir havuz iş parçacığında istenir; istekler arasındaki bekleme
+                // pencereyi dondurmaz. Polling errors are swallowed there, and the restored list
+                // stays loaded even if the network fails partway.
+                ThreadPool.QueueUserWorkItem(delegate
                 {
-                    foreach (var reply in rdmmasterlist.ToArray())
+                    try
                     {
-                        // Nodes without UIDs are skipped before the shared ipAddress and Ip fields
-                        // are overwritten, so those fields end up holding the last polled node.
-                        if (reply.UidList == null || reply.UidList.Count == 0) continue;
-                        ipAddress = new IPAddress(reply.Ip);
-                        Ip = ipAddress.ToString();
-                        foreach (var uidData in reply.UidList.ToArray())
+                        foreach (var reply in rdmmasterlist.ToArray())
                         {
-                            List<byte> sensorNumbers = new List<byte>();
-                            // Sensor numbers come from the explicit definitions first. Only
-                            // without them is the count in the first Device_Info entry used. A
-                            // device with neither sends no requests.
-                            if (uidData.Sensor_Definitions != null && uidData.Sensor_Definitions.Count > 0)
+                            // Nodes without UIDs are skipped.
+                            if (reply.UidList == null || reply.UidList.Count == 0) continue;
+                            string nodeIp = new IPAddress(reply.Ip).ToString();
+                            foreach (var uidData in reply.UidList.ToArray())
                             {
-                                foreach (var sensorDef in uidData.Sensor_Definitions)
+                                List<byte> sensorNumbers = new List<byte>();
+                                // Sensor numbers come from the explicit definitions first. Only
+                                // without them is the count in the first Device_Info entry used. A
+                                // device with neither sends no requests.
+                                if (uidData.Sensor_Definitions != null && uidData.Sensor_Definitions.Count > 0)
                                 {
-                                    sensorNumbers.Add(sensorDef.sensor_number);
+                                    foreach (var sensorDef in uidData.Sensor_Definitions.ToArray())
+                                    {
+                                        sensorNumbers.Add(sensorDef.sensor_number);
+                                    }
                                 }
-                            }
-                            else if (uidData.Device_Info != null && uidData.Device_Info.Count > 0)
-                            {
-                                // The sensor count is split over two bytes: high 1 and low 2 give
-                                // 258. The loop stops at 255 so each number 0 to 254 fits in a
-                                // byte.
-                                int sensorCount = (uidData.Device_Info[0].Sensor_CountH << 8) | uidData.Device_Info[0].Sensor_CountL;
-                                for (int s = 0; s < sensorCount && s < 255; s++)
+                                else if (uidData.Device_Info != null && uidData.Device_Info.Count > 0)
                                 {
-                                    sensorNumbers.Add((byte)s);
+                                    // The sensor count is split over two bytes: high 1 and low 2 give
+                                    // 258. The loop stops at 255 so each number 0 to 254 fits in a
+                                    // byte.
+                                    int sensorCount = (uidData.Device_Info[0].Sensor_CountH << 8) | uidData.Device_Info[0].Sensor_CountL;
+                                    for (int s = 0; s < sensorCount && s < 255; s++)
+                                    {
+                                        sensorNumbers.Add((byte)s);
+                                    }
                                 }
-                            }
-                            foreach (var sensorNum in sensorNumbers)
-                            {
-                                byte[] sensorData = new byte[] { sensorNum };
-                                rdm_Packet = rdmnode.rdm_parameter(
-                                    rdm_properties.SENSOR_VALUE,
-                                    reply,
-                                    uidData,
-                                    sensorData,
-                                    32
-                                );
-                                byte[] artRdmPacket = CreateArtRDM(
-                                    50,
-                                    reply.SubH,
-                                    reply.Sub,
-                                    reply.SwOut[0],
-                                    rdm_Packet        
-                                );
-                                SendArtNetMessage(artRdmPacket, Ip);
-                                try
+                                foreach (var sensorNum in sensorNumbers)
                                 {
-                                    // Each request is followed by a pause of at least 10 ms, or
-                                    // half of system_sleep_time if that is larger. 60 gives 30 ms,
-                                    // and 10 gives 10 ms. Polling blocks the calling thread for
-                                    // the whole run.
-                                    Thread.Sleep(Math.Max(10, system_sleep_time / 2));
+                                    byte[] sensorData = new byte[] { sensorNum };
+                                    var sensorPacket = rdmnode.rdm_parameter(
+                                        rdm_properties.SENSOR_VALUE,
+                                        reply,
+                                        uidData,
+                                        sensorData,
+                                        32
+                                    );
+                                    byte[] artRdmPacket = CreateArtRDM(
+                                        50,
+                                        reply.SubH,
+                                        reply.Sub,
+                                        reply.SwOut[0],
+                                        sensorPacket
+                                    );
+                                    SendArtNetMessage(artRdmPacket, nodeIp);
+                                    try
+                                    {
+                                        // Each request is followed by a pause of at least 10 ms, or
+                                        // half of system_sleep_time if that is larger. 60 gives 30 ms,
+                                        // and 10 gives 10 ms. The pauses run on the pool thread, so
+                                        // the window does not freeze.
+                                        Thread.Sleep(Math.Max(10, system_sleep_time / 2));
+                                    }
+                                    catch { }
                                 }
-                                catch { }
                             }
                         }
                     }
-                }
-                catch { }
+                    catch { }
+                });
             }
             catch
             {
                 // A failure while restoring or refreshing the grids clears the master list rather
-                // than leaving it half loaded.
+                // than leaving it half loaded, and reaches the caller's error box.
                 rdmmasterlist.Clear();
+                throw;
             }
         }
         protected override void Dispose(bool disposing)

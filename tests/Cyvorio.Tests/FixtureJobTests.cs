@@ -295,12 +295,25 @@ namespace Cyvorio.Tests
             snapshot.ArtnetReplies[0].UidList[0].DeviceLabels[0].Label = Encoding.ASCII.GetBytes("From file");
             f.Ui(() => { f.Grid("dataGridView1").Rows.Clear(); f.Grid("dataGridView2").Rows.Clear(); });
             int values = Requests(0x20, 0x0201);
-            f.Call("RestoreFromSnapshot", snapshot);
-            Assert.Equal(values + 4, Requests(0x20, 0x0201));
+            int sleep = Form.system_sleep_time;
+            Form.system_sleep_time = 2000;
+            try
+            {
+                // Four sensor requests, a second apart: the window is not held while they go out.
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                f.Call("RestoreFromSnapshot", snapshot);
+                Assert.True(watch.ElapsedMilliseconds < 2000, watch.ElapsedMilliseconds + " ms");
+                Assert.True(FormFixture.WaitUntil(() => Requests(0x20, 0x0201) == values + 4));
+            }
+            finally { Form.system_sleep_time = sleep; }
             Assert.Equal("127.0.0.2", f.Cell("dataGridView1", 0, 4));
             Assert.Equal(2, f.Ui(() => f.Grid("dataGridView2").Rows.Count));
             Assert.Equal("From file", f.Cell("dataGridView2", f.RowOf("dataGridView2", 9, Uid), 8));
-            f.Ui(() => Form.rdmmasterlist.Clear());
+
+            // A fixture without its lists is an error for the caller, not a success.
+            snapshot.ArtnetReplies[0].UidList[0].Time = null;
+            Assert.ThrowsAny<Exception>(() => f.Call("RestoreFromSnapshot", snapshot));
+            Assert.Empty(f.Ui(() => Form.rdmmasterlist.ToArray()));
         }
 
         [Fact]
