@@ -117,7 +117,9 @@ namespace Cyvorio.Tests
                 Assert.True(FormFixture.WaitUntil(() => Param("Identify") == "[0x01] Yes"));
 
                 Assert.Null(f.Edit("dataGridView3", ParamRow("DMX Start Address"), 2, "100"));
-                Assert.True(FormFixture.WaitUntil(() => node.StartAddress == 100 && Param("DMX Start Address") == "100"));
+                // The read-back writes the address as text; until then the cell holds a uint, which Mono refuses "-5" for itself.
+                Assert.True(FormFixture.WaitUntil(() => node.StartAddress == 100 && Param("DMX Start Address") == "100"
+                    && f.Ui(() => f.Grid("dataGridView3").Rows[ParamRow("DMX Start Address")].Cells[2].Value is string)));
                 Assert.Equal("Sadece sayı girilebilir!", f.Edit("dataGridView3", ParamRow("DMX Start Address"), 2, "-5"));
                 Assert.Null(f.Edit("dataGridView3", ParamRow("Device Label"), 2, "Param label"));
                 Assert.True(FormFixture.WaitUntil(() => node.DeviceLabel == "Param label"));
