@@ -30,7 +30,7 @@ namespace WindowsFormsApp1
             this.patchEditorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.userManuelToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.feedBaclToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.feedBackToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.webSitesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.button1 = new System.Windows.Forms.Button();
@@ -205,7 +205,7 @@ namespace WindowsFormsApp1
             // 
             this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.userManuelToolStripMenuItem,
-            this.feedBaclToolStripMenuItem,
+            this.feedBackToolStripMenuItem,
             this.webSitesToolStripMenuItem,
             this.aboutToolStripMenuItem});
             this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
@@ -217,11 +217,11 @@ namespace WindowsFormsApp1
             this.userManuelToolStripMenuItem.Text = "User Manuel";
             this.userManuelToolStripMenuItem.Click += new System.EventHandler(this.userManuelToolStripMenuItem_Click);
             // 
-            // feedBaclToolStripMenuItem
+            // feedBackToolStripMenuItem
             // 
-            this.feedBaclToolStripMenuItem.Name = "feedBaclToolStripMenuItem";
-            this.feedBaclToolStripMenuItem.Text = "Feedback";
-            this.feedBaclToolStripMenuItem.Click += new System.EventHandler(this.feedBaclToolStripMenuItem_Click);
+            this.feedBackToolStripMenuItem.Name = "feedBackToolStripMenuItem";
+            this.feedBackToolStripMenuItem.Text = "Feedback";
+            this.feedBackToolStripMenuItem.Click += new System.EventHandler(this.feedBackToolStripMenuItem_Click);
             // 
             // webSitesToolStripMenuItem
             // 
@@ -778,7 +778,7 @@ namespace WindowsFormsApp1
         private System.Windows.Forms.ToolStripMenuItem patchEditorToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem userManuelToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem feedBaclToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem feedBackToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem webSitesToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
         private System.Windows.Forms.Button button1;

@@ -32,12 +32,12 @@ namespace WindowsFormsApp1 {
                                 // The UID is written as 4 hex digits, a colon, then 8 hex digits,
                                 // uppercase, which must match the text in column 9 exactly; this
                                 // comparison is case-sensitive.
-                                var concatenatedUid1AndUid2 = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
+                                var concatenatedUid = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
                                 if (dataGridView2.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null && dataGridView2.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString() == "[0x01] Yes")//DEVICE SELECT YES VALUE
                                 {
                                     // Every UID of every node is checked, so if the same UID text
                                     // sits under several nodes, each of them gets the packets.
-                                    if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid1AndUid2)
+                                    if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid)
                                     {
                                         rdm_Packet = new rdm_packet_s();
                                         identifystatus = new identifystatus();
@@ -68,7 +68,7 @@ namespace WindowsFormsApp1 {
                                 }
                                 else if (dataGridView2.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null && dataGridView2.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString() == "[0x00] No")//DEVICE SELECT NO VALUE
                                 {
-                                    if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid1AndUid2)
+                                    if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid)
                                     {
                                         rdm_Packet = new rdm_packet_s();
                                         identifystatus = new identifystatus();
@@ -100,8 +100,8 @@ namespace WindowsFormsApp1 {
 
                             foreach (var item_uid in item.UidList.ToArray())
                             {
-                                var concatenatedUid1AndUid2 = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
-                                if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid1AndUid2)
+                                var concatenatedUid = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
+                                if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid)
                                 {
                                     rdm_Packet = new rdm_packet_s();
                                     startaddress = new byte[2];
@@ -148,8 +148,8 @@ namespace WindowsFormsApp1 {
 
                             foreach (var item_uid in item.UidList.ToArray())
                             {
-                                concatenatedUid1AndUid2 = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
-                                if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid1AndUid2)
+                                concatenatedUid = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
+                                if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid)
                                 {
                                     rdm_Packet = new rdm_packet_s();
                                     // If the label cell is null, devicelabel keeps whatever value
@@ -370,8 +370,8 @@ namespace WindowsFormsApp1 {
                     // exception at this point ends up in the empty catch.
                     foreach (var uid in item.UidList)
                     {
-                        var concatenatedUid1AndUid2 = $"{uid.Uid1:X2}{uid.Uid2:X2}:{uid.Uid3:X2}{uid.Uid4:X2}{uid.Uid5:X2}{uid.Uid6:X2}";
-                        if (concatenatedUid1AndUid2 == uidText)
+                        var concatenatedUid = $"{uid.Uid1:X2}{uid.Uid2:X2}:{uid.Uid3:X2}{uid.Uid4:X2}{uid.Uid5:X2}{uid.Uid6:X2}";
+                        if (concatenatedUid == uidText)
                         {
                             rdm_Packet = rdm_parameter(prop, item, uid, null, 0x20);
                             ipAddress = new IPAddress(item.Ip);

@@ -88,7 +88,7 @@ namespace WindowsFormsApp1
         private pwm_frequency pwm_Frequency;
         private string existingUid;
         private string rdmuid;
-        private string concatenatedUid1AndUid2;
+        private string concatenatedUid;
         private string Ip;
         private string currentSelectedUid;
         private IPAddress ipAddress;
@@ -136,9 +136,9 @@ namespace WindowsFormsApp1
             return ArtNetMessageBuilder.BuildArtTodRequest(additionalData, subH);
         }
 
-        private byte[] CreateArtRDM(int newSize, byte net, byte address1, byte address2, rdm_packet_s rdmPacket)
+        private byte[] CreateArtRDM(int newSize, byte net, byte subNet, byte universe, rdm_packet_s rdmPacket)
         {
-            return ArtNetMessageBuilder.BuildArtRdm(newSize, net, address1, address2, rdmPacket);
+            return ArtNetMessageBuilder.BuildArtRdm(newSize, net, subNet, universe, rdmPacket);
         }
 
         private void SendArtNetMessage(byte[] message, string ip)

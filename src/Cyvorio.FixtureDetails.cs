@@ -32,12 +32,12 @@ namespace WindowsFormsApp1
                     // The UID text must match column 9 of dataGridView2 character for character:
                     // uppercase hex, with a colon after the second byte. For example, bytes 12 34
                     // 00 00 00 01 give "1234:00000001".
-                    concatenatedUid1AndUid2 = $"{uidResponse.Uid1:X2}{uidResponse.Uid2:X2}:{uidResponse.Uid3:X2}{uidResponse.Uid4:X2}{uidResponse.Uid5:X2}{uidResponse.Uid6:X2}";
+                    concatenatedUid = $"{uidResponse.Uid1:X2}{uidResponse.Uid2:X2}:{uidResponse.Uid3:X2}{uidResponse.Uid4:X2}{uidResponse.Uid5:X2}{uidResponse.Uid6:X2}";
                     // If there is no current row, or column 9 is empty, the left side is null and
                     // never equals the UID text, so nothing is rebuilt.
-                    if ((dataGridView2.CurrentRow?.Cells[9]?.Value)?.ToString() == concatenatedUid1AndUid2)
+                    if ((dataGridView2.CurrentRow?.Cells[9]?.Value)?.ToString() == concatenatedUid)
                     {
-                        currentSelectedUid = concatenatedUid1AndUid2;
+                        currentSelectedUid = concatenatedUid;
                         // The grid must start empty because every row below is addressed as
                         // uidproportiesID - 1. Leftover rows would make those indices point at old
                         // rows.
@@ -158,7 +158,7 @@ namespace WindowsFormsApp1
                         dataGridView3.Rows[uidproportiesID - 1].Cells[3].ReadOnly = true;
                         dataGridView3.Rows[uidproportiesID - 1].Cells[0].Value = uidproportiesID;
                         dataGridView3.Rows[uidproportiesID - 1].Cells[1].Value = "Unique ID";
-                        dataGridView3.Rows[uidproportiesID - 1].Cells[2].Value = concatenatedUid1AndUid2;
+                        dataGridView3.Rows[uidproportiesID - 1].Cells[2].Value = concatenatedUid;
 
                         if (uidResponse.Device_Info.Count > 0)
                         {
@@ -186,7 +186,7 @@ namespace WindowsFormsApp1
                         dataGridView3.Rows[uidproportiesID - 1].Cells[1].Value = "ESTA Manufacture";
                         // The manufacturer name is looked up from the formatted UID text, not from
                         // the raw bytes.
-                        dataGridView3.Rows[uidproportiesID - 1].Cells[2].Value = GetEstaManufacturerName(concatenatedUid1AndUid2);
+                        dataGridView3.Rows[uidproportiesID - 1].Cells[2].Value = GetEstaManufacturerName(concatenatedUid);
 
                         uidproportiesID++;
                         dataGridView3.Rows.Add();
@@ -527,8 +527,8 @@ namespace WindowsFormsApp1
                                     // shows "Sensor n" using the sensor number.
                                     sRow.Cells[2].Value = SafeAscii(def.description, string.Format("Sensor {0}", def.sensor_number));
                                     sRow.Cells[3].Value = GetSensorTypeName(def.sensor_type);
-                                    sRow.Cells[4].Value = FormatValue2(def.range_min, def.unit, def.prefix, def.sensor_type);
-                                    sRow.Cells[5].Value = FormatValue2(def.normal_min, def.unit, def.prefix, def.sensor_type);
+                                    sRow.Cells[4].Value = FormatSensorValue(def.range_min, def.unit, def.prefix, def.sensor_type);
+                                    sRow.Cells[5].Value = FormatSensorValue(def.normal_min, def.unit, def.prefix, def.sensor_type);
                                     var sVals = uidResponse.Sensor_Values;
                                     // Values are matched to definitions by sensor_number, not by
                                     // list position. A definition with no matching value shows "-"
@@ -536,10 +536,10 @@ namespace WindowsFormsApp1
                                     if (sVals != null && sVals.Any(v => v.sensor_number == def.sensor_number))
                                     {
                                         var sval = sVals.FirstOrDefault(v => v.sensor_number == def.sensor_number);
-                                        sRow.Cells[6].Value = FormatValue2(sval.lowest_value, def.unit, def.prefix, def.sensor_type);
-                                        sRow.Cells[7].Value = FormatValue2(sval.present_value, def.unit, def.prefix, def.sensor_type);
-                                        sRow.Cells[8].Value = FormatValue2(sval.highest_value, def.unit, def.prefix, def.sensor_type);
-                                        sRow.Cells[11].Value = FormatValue2(sval.recorded_value, def.unit, def.prefix, def.sensor_type);
+                                        sRow.Cells[6].Value = FormatSensorValue(sval.lowest_value, def.unit, def.prefix, def.sensor_type);
+                                        sRow.Cells[7].Value = FormatSensorValue(sval.present_value, def.unit, def.prefix, def.sensor_type);
+                                        sRow.Cells[8].Value = FormatSensorValue(sval.highest_value, def.unit, def.prefix, def.sensor_type);
+                                        sRow.Cells[11].Value = FormatSensorValue(sval.recorded_value, def.unit, def.prefix, def.sensor_type);
                                     }
                                     else
                                     {
@@ -548,8 +548,8 @@ namespace WindowsFormsApp1
                                         sRow.Cells[8].Value = "-";
                                         sRow.Cells[11].Value = "-";
                                     }
-                                    sRow.Cells[9].Value = FormatValue2(def.normal_max, def.unit, def.prefix, def.sensor_type);
-                                    sRow.Cells[10].Value = FormatValue2(def.range_max, def.unit, def.prefix, def.sensor_type);
+                                    sRow.Cells[9].Value = FormatSensorValue(def.normal_max, def.unit, def.prefix, def.sensor_type);
+                                    sRow.Cells[10].Value = FormatSensorValue(def.range_max, def.unit, def.prefix, def.sensor_type);
                                     sRow.Cells[12].Value = "None";
                                     // The colour is applied only after every cell is filled, since
                                     // the row's values decide it.

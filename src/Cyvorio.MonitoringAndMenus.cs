@@ -312,7 +312,7 @@ namespace WindowsFormsApp1
         }
 
 
-        private void feedBaclToolStripMenuItem_Click(object sender, EventArgs e)
+        private void feedBackToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("https://vendor.example/contact");
         }
@@ -620,10 +620,10 @@ namespace WindowsFormsApp1
                                 // The row colour is updated for every fixture, once per row of the
                                 // grid.
                                 UpdateUidListColor(b);
-                                concatenatedUid1AndUid2 = $"{b.Uid1:X2}{b.Uid2:X2}:{b.Uid3:X2}{b.Uid4:X2}{b.Uid5:X2}{b.Uid6:X2}";
+                                concatenatedUid = $"{b.Uid1:X2}{b.Uid2:X2}:{b.Uid3:X2}{b.Uid4:X2}{b.Uid5:X2}{b.Uid6:X2}";
                                 // An exception from a row ends the whole pass, and the empty catch
                                 // hides it.
-                                if (row.Cells[9].Value.ToString() == concatenatedUid1AndUid2 )
+                                if (row.Cells[9].Value.ToString() == concatenatedUid )
                                 {
                                     if (b.device_Labels != null && b.device_Labels.Count > 0)
                                     {

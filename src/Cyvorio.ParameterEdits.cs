@@ -120,11 +120,11 @@ namespace WindowsFormsApp1
                                 {
                                     foreach (var item2 in item.UidList.ToArray())
                                     {
-                                        concatenatedUid1AndUid2 = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
+                                        concatenatedUid = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
                                         // Unlike the Identify branch, row 8's value is not
                                         // null-checked here. An empty UID cell throws
                                         // NullReferenceException.
-                                        if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid1AndUid2)
+                                        if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid)
                                         {
                                             rdm_Packet = new rdm_packet_s();
                                             startaddress = new byte[2];
@@ -170,9 +170,9 @@ namespace WindowsFormsApp1
                                 {
                                     foreach (var item2 in item.UidList.ToArray())
                                     {
-                                        concatenatedUid1AndUid2 = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
+                                        concatenatedUid = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
 
-                                        if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid1AndUid2)
+                                        if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid)
                                         {
                                             rdm_Packet = new rdm_packet_s();
 
@@ -209,8 +209,8 @@ namespace WindowsFormsApp1
                                 {
                                     foreach (var item2 in item.UidList.ToArray())
                                     {
-                                        concatenatedUid1AndUid2 = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
-                                        if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid1AndUid2)
+                                        concatenatedUid = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
+                                        if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid)
                                         {
                                             byteList = new List<Byte>();
                                             // The threshold SET carries one byte for every grid
@@ -252,8 +252,8 @@ namespace WindowsFormsApp1
                                 {
                                     foreach (var item2 in item.UidList.ToList())
                                     {
-                                        concatenatedUid1AndUid2 = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
-                                        if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid1AndUid2)
+                                        concatenatedUid = item2.Uid1.ToString("X2") + item2.Uid2.ToString("X2") + ":" + item2.Uid3.ToString("X2") + item2.Uid4.ToString("X2") + item2.Uid5.ToString("X2") + item2.Uid6.ToString("X2");
+                                        if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid)
                                         {
                                             byteList = new List<Byte>();
                                             // As with threshold, every CH5 PWM row is gathered

@@ -518,10 +518,10 @@ namespace WindowsFormsApp1
                                                             var cellSensor = Convert.ToByte(row.Cells[0].Value);
                                                             if (cellSensor == val.sensor_number)
                                                             {
-                                                                row.Cells[6].Value = FormatValue2(val.lowest_value, definition.unit, definition.prefix, definition.sensor_type);
-                                                                row.Cells[7].Value = FormatValue2(val.present_value, definition.unit, definition.prefix, definition.sensor_type);
-                                                                row.Cells[8].Value = FormatValue2(val.highest_value, definition.unit, definition.prefix, definition.sensor_type);
-                                                                row.Cells[11].Value = FormatValue2(val.recorded_value, definition.unit, definition.prefix, definition.sensor_type);
+                                                                row.Cells[6].Value = FormatSensorValue(val.lowest_value, definition.unit, definition.prefix, definition.sensor_type);
+                                                                row.Cells[7].Value = FormatSensorValue(val.present_value, definition.unit, definition.prefix, definition.sensor_type);
+                                                                row.Cells[8].Value = FormatSensorValue(val.highest_value, definition.unit, definition.prefix, definition.sensor_type);
+                                                                row.Cells[11].Value = FormatSensorValue(val.recorded_value, definition.unit, definition.prefix, definition.sensor_type);
                                                                 ApplySensorRowColor(row);
                                                                 break;
                                                             }
@@ -633,7 +633,7 @@ namespace WindowsFormsApp1
                                     rdmmasterlist[i].UidList[j].device_Labels.Clear();
                                     rdmmasterlist[i].UidList[j].device_Labels.Add(device_Label);
 
-                                    concatenatedUid1AndUid2 = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
+                                    concatenatedUid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
                                         $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
                                         $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
                                         $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
@@ -646,15 +646,15 @@ namespace WindowsFormsApp1
                                         // The UID grid is written through Invoke only when called
                                         // off the UI thread.
                                         dataGridView2.Invoke(new MethodInvoker(delegate {
-                                            UpdateUidListViewCell(concatenatedUid1AndUid2, 8, Encoding.UTF8.GetString(device_Label.label));
+                                            UpdateUidListViewCell(concatenatedUid, 8, Encoding.UTF8.GetString(device_Label.label));
                                         }));
                                     }
-                                    UpdateParameterListViewCell(concatenatedUid1AndUid2, "Device Label", Encoding.UTF8.GetString(device_Label.label));
+                                    UpdateParameterListViewCell(concatenatedUid, "Device Label", Encoding.UTF8.GetString(device_Label.label));
                                     // patch ekranını güncelle
                                     if (patch != null)
                                     {
                                         // Column 7 of the patch grid holds the device label.
-                                        patch.updatedatagridcell(concatenatedUid1AndUid2, 7, Encoding.UTF8.GetString(device_Label.label));
+                                        patch.updatedatagridcell(concatenatedUid, 7, Encoding.UTF8.GetString(device_Label.label));
                                     }
                                 }
                             }
@@ -709,7 +709,7 @@ namespace WindowsFormsApp1
                                             // and patch column 10.
                                             uint birlesikDeger = (uint)((device_Info.DMX512_Start_AddressL & 0xFF) |
                                                                        ((uint)device_Info.DMX512_Start_AddressH << 8 & 0xFF00));
-                                            concatenatedUid1AndUid2 = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
+                                            concatenatedUid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
                                             $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
                                             $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
                                             $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
@@ -720,14 +720,14 @@ namespace WindowsFormsApp1
                                             if (dataGridView2.InvokeRequired)
                                             {
                                                 dataGridView2.Invoke(new MethodInvoker(delegate {
-                                                    UpdateUidListViewCell(concatenatedUid1AndUid2, 13, birlesikDeger.ToString());
+                                                    UpdateUidListViewCell(concatenatedUid, 13, birlesikDeger.ToString());
                                                 }));
                                             }
-                                            UpdateParameterListViewCell(concatenatedUid1AndUid2, "DMX Start Address", birlesikDeger.ToString());
+                                            UpdateParameterListViewCell(concatenatedUid, "DMX Start Address", birlesikDeger.ToString());
                                             // patch ekranını güncelle
                                             if (patch != null)
                                             {
-                                                patch.updatedatagridcell(concatenatedUid1AndUid2, 10, birlesikDeger.ToString());
+                                                patch.updatedatagridcell(concatenatedUid, 10, birlesikDeger.ToString());
                                             }
                                         }
                                     }
@@ -837,14 +837,14 @@ namespace WindowsFormsApp1
                                     rdmUid.channelCounts.Add(channel_Count);
                                     rdmmasterlist[i].UidList[j] = rdmUid;
 
-                                    concatenatedUid1AndUid2 = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
+                                    concatenatedUid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
                                     $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
                                     $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
                                     $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
                                     $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
                                     $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";
                                     // Parametreler paneline de yaz
-                                    UpdateParameterListViewCell(concatenatedUid1AndUid2, "Channel Count", channel_Count.count.ToString());
+                                    UpdateParameterListViewCell(concatenatedUid, "Channel Count", channel_Count.count.ToString());
                                 }
                             }
                         }
@@ -877,14 +877,14 @@ namespace WindowsFormsApp1
                                     rdmmasterlist[i].UidList[j] = rdmUid;
 
                                     // Parametreler paneline formatlı gösterim
-                                    concatenatedUid1AndUid2 = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
+                                    concatenatedUid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
                                     $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
                                     $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
                                     $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
                                     $"{rdmmasterlist[i].UidList[j].Uid5.ToString("X2")}" +
                                     $"{rdmmasterlist[i].UidList[j].Uid6.ToString("X2")}";
                                     string gammaDisplay = FormatGammaDisplay(gamma_Correction.gamma);
-                                    UpdateParameterListViewCell(concatenatedUid1AndUid2, "Gamma Correction", gammaDisplay);
+                                    UpdateParameterListViewCell(concatenatedUid, "Gamma Correction", gammaDisplay);
                                 }
                             }
                         }
@@ -926,7 +926,7 @@ namespace WindowsFormsApp1
                                     rdmUid.pwmFrequencies.Add(pwm_Frequency);
                                     rdmmasterlist[i].UidList[j] = rdmUid;
 
-                                    concatenatedUid1AndUid2 = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
+                                    concatenatedUid = $"{rdmmasterlist[i].UidList[j].Uid1.ToString("X2")}" +
                                         $"{rdmmasterlist[i].UidList[j].Uid2.ToString("X2")}" +
                                         $":{rdmmasterlist[i].UidList[j].Uid3.ToString("X2")}" +
                                         $"{rdmmasterlist[i].UidList[j].Uid4.ToString("X2")}" +
@@ -935,7 +935,7 @@ namespace WindowsFormsApp1
                                     // The value is shown in Hz. For example, 500 gives 50000 Hz,
                                     // and the range runs from 100 to 90000 Hz.
                                     int valueHz = rawFreq * 100;
-                                    UpdateParameterListViewCell(concatenatedUid1AndUid2, "PWM Frequency (100-90000 Hz)", valueHz.ToString());
+                                    UpdateParameterListViewCell(concatenatedUid, "PWM Frequency (100-90000 Hz)", valueHz.ToString());
                                 }
                             }
                         }

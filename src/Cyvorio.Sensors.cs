@@ -33,7 +33,7 @@ namespace WindowsFormsApp1
                 if (sensorIdCell == null) return;
                 // Convert.ToByte throws when the sensor id is not numeric or is outside 0 to 255.
                 // The catch below swallows that, so the menu item simply does nothing.
-                byte photodiode = Convert.ToByte(sensorIdCell);
+                byte sensorNumber = Convert.ToByte(sensorIdCell);
 
                 foreach (var item in rdmmasterlist)
                 {
@@ -45,9 +45,9 @@ namespace WindowsFormsApp1
                         string uidStr = $"{uid.Uid1:X2}{uid.Uid2:X2}:{uid.Uid3:X2}{uid.Uid4:X2}{uid.Uid5:X2}{uid.Uid6:X2}";
                         if (uidStr == selectedUid)
                         {
-                            byte[] pramval = new byte[] { photodiode };
+                            byte[] paramData = new byte[] { sensorNumber };
                             // request record sensors
-                            rdm_Packet = rdm_parameter(rdm_properties.RECORD_SENSORS, item, uid, pramval, 48);
+                            rdm_Packet = rdm_parameter(rdm_properties.RECORD_SENSORS, item, uid, paramData, 48);
                             ipAddress = new IPAddress(item.Ip);
                             Ip = ipAddress.ToString();
                             SendArtNetMessage(CreateArtRDM(0x0032, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
@@ -57,7 +57,7 @@ namespace WindowsFormsApp1
                             Thread.Sleep(system_sleep_time);
 
                             // request sensor values so update path is preserved
-                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, pramval, 32);
+                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, paramData, 32);
                             SendArtNetMessage(CreateArtRDM(0x0032, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                             // Only the first matching UID is used. Returning here stops any
                             // duplicate UID on another node from getting the same commands.
@@ -90,7 +90,7 @@ namespace WindowsFormsApp1
                 if (sensorIdCell == null) return;
                 // A non-numeric or out-of-range sensor id throws here and is silently swallowed by
                 // the catch below.
-                byte photodiode = Convert.ToByte(sensorIdCell);
+                byte sensorNumber = Convert.ToByte(sensorIdCell);
 
                 foreach (var item in rdmmasterlist)
                 {
@@ -99,9 +99,9 @@ namespace WindowsFormsApp1
                         string uidStr = $"{uid.Uid1:X2}{uid.Uid2:X2}:{uid.Uid3:X2}{uid.Uid4:X2}{uid.Uid5:X2}{uid.Uid6:X2}";
                         if (uidStr == selectedUid)
                         {
-                            byte[] pramval = new byte[] { photodiode };
+                            byte[] paramData = new byte[] { sensorNumber };
                             // reset sensor: SET SENSOR_VALUE
-                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, pramval, 48);
+                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, paramData, 48);
                             ipAddress = new IPAddress(item.Ip);
                             Ip = ipAddress.ToString();
                             SendArtNetMessage(CreateArtRDM(0x0032, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
@@ -109,7 +109,7 @@ namespace WindowsFormsApp1
                             Thread.Sleep(system_sleep_time);
 
                             // request sensor values so update path is preserved
-                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, pramval, 32);
+                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, paramData, 32);
                             SendArtNetMessage(CreateArtRDM(0x0032, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                             return;
                         }
@@ -232,7 +232,7 @@ namespace WindowsFormsApp1
                 // Sensör satırından sensor ID al
                 var sensorIdCell = dataGridViewSensors.Rows[rightClickedSensorRowIndex].Cells[0].Value;
                 if (sensorIdCell == null) return;
-                byte photodiode = Convert.ToByte(sensorIdCell);
+                byte sensorNumber = Convert.ToByte(sensorIdCell);
 
                 // Eşleşen UID'yi rdmmasterlist içinde bul
                 foreach (var item in rdmmasterlist)
@@ -243,8 +243,8 @@ namespace WindowsFormsApp1
                         if (uidStr == selectedUid)
                         {
                             // Sadece Sensor Values request paketi gönder (SENSOR_VALUE properties set ile)
-                            byte[] pramval = new byte[] { photodiode };
-                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, pramval, 32);
+                            byte[] paramData = new byte[] { sensorNumber };
+                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, paramData, 32);
                             ipAddress = new IPAddress(item.Ip);
                             Ip = ipAddress.ToString();
                             SendArtNetMessage(CreateArtRDM(0x0032, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
@@ -337,7 +337,7 @@ namespace WindowsFormsApp1
             }
         }
 
-        static string FormatValue2(byte[] twoBytes, byte unit, byte prefix, byte sensorType)
+        static string FormatSensorValue(byte[] twoBytes, byte unit, byte prefix, byte sensorType)
         {
             if (twoBytes == null || twoBytes.Length < 2) return "-";
 
@@ -592,8 +592,8 @@ namespace WindowsFormsApp1
                             // therefore takes roughly count × system_sleep_time.
                             for (int x = 0; x < sensor_count; x++)
                             {
-                                byte[] pramval = new byte[] { (byte)x };
-                                rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, pramval, 32);
+                                byte[] paramData = new byte[] { (byte)x };
+                                rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, paramData, 32);
                                 ipAddress = new IPAddress(item.Ip);
                                 Ip = ipAddress.ToString();
                                 SendArtNetMessage(CreateArtRDM(0x0032, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
@@ -624,7 +624,7 @@ namespace WindowsFormsApp1
                 // Tıklanan satırın ilk hücresinden sensor ID al
                 var sensorIdCell = dataGridViewSensors.Rows[e.RowIndex].Cells[0].Value;
                 if (sensorIdCell == null) return;
-                byte photodiode = Convert.ToByte(sensorIdCell);
+                byte sensorNumber = Convert.ToByte(sensorIdCell);
                 // Eşleşen UID'yi rdmmasterlist içinde bul
                 foreach (var item in rdmmasterlist)
                 {
@@ -633,8 +633,8 @@ namespace WindowsFormsApp1
                         string uidStr = $"{uid.Uid1:X2}{uid.Uid2:X2}:{uid.Uid3:X2}{uid.Uid4:X2}{uid.Uid5:X2}{uid.Uid6:X2}";
                         if (uidStr == selectedUid)
                         {
-                            byte[] pramval = new byte[] { photodiode };
-                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, pramval, 32);
+                            byte[] paramData = new byte[] { sensorNumber };
+                            rdm_Packet = rdm_parameter(rdm_properties.SENSOR_VALUE, item, uid, paramData, 32);
                             ipAddress = new IPAddress(item.Ip);
                             Ip = ipAddress.ToString();
                             SendArtNetMessage(CreateArtRDM(0x0032, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);

@@ -156,7 +156,7 @@ namespace WindowsFormsApp1
         /// command class 0x20 applies to plain reads, and parameters may be null when the PID takes
         /// no data.
         /// </summary>
-        public static rdm_packet_s rdm_parameter(rdm_properties prmtrsPID, ArtnetReply item, uid uidItem, byte[] parameters = null,byte commandclass = 0x20)
+        public static rdm_packet_s rdm_parameter(rdm_properties pid, ArtnetReply item, uid uidItem, byte[] parameters = null,byte commandclass = 0x20)
         {
             rdm_packet_s rdmPacket = new rdm_packet_s();
             rdmPacket.start_code = 0xCC;
@@ -192,12 +192,11 @@ namespace WindowsFormsApp1
 
             rdmPacket.command_class = commandclass;
 
-            var prmtrsPID1 = prmtrsPID;
             // The enum values fit in 16 bits and are written high byte first; for example,
             // DMX_START_ADDRESS 0x00F0 gives PID_H=0x00 and PID_L=0xF0.
-            UInt16 prms16 = (ushort)prmtrsPID1;
-            rdmPacket.PID_H = (byte)((prms16 & 0xFF00) >> 8);
-            rdmPacket.PID_L = (byte)(prms16 & 0xFF);
+            UInt16 pid16 = (ushort)pid;
+            rdmPacket.PID_H = (byte)((pid16 & 0xFF00) >> 8);
+            rdmPacket.PID_L = (byte)(pid16 & 0xFF);
 
 
             rdmPacket.parameter_data = parameters;
@@ -432,7 +431,7 @@ namespace WindowsFormsApp1
             public byte Oem; //-ArtPollReply__Oem
             public byte Ubea; //-ArtPollReply__Ubea
             public byte Status; //-ArtPollReply__Status
-            public byte[] Etsaman; //-ArtPollReply__EstaMan[2]
+            public byte[] EstaMan; //-ArtPollReply__EstaMan[2]
             public byte[] ShortName; //-ArtPollReply__ShortName[18]
             public byte[] LongName; //-ArtPollReply__LongName[64]
             public byte[] NodeReport; //-ArtPollReply__NodeReport[64]

@@ -40,7 +40,9 @@ namespace WindowsFormsApp1.Models
         public byte Oem { get; set; }
         public byte Ubea { get; set; }
         public byte Status { get; set; }
-        public byte[] Etsaman { get; set; }
+        // Snapshot dosyalarında alanın adı "Etsaman" olarak kalır.
+        [Newtonsoft.Json.JsonProperty("Etsaman")]
+        public byte[] EstaMan { get; set; }
         public byte[] ShortName { get; set; }
         public byte[] LongName { get; set; }
         public byte[] NodeReport { get; set; }

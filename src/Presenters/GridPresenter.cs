@@ -37,7 +37,7 @@ namespace WindowsFormsApp1.Presenters
                     mastersGrid.Rows.Add();
                     mastersGrid.Rows[sayac].Cells[0].Value = sayac + 1;
                     mastersGrid.Rows[sayac].Cells[1].Value = item.Status.ToString();
-                    mastersGrid.Rows[sayac].Cells[2].Value = Encoding.ASCII.GetString(item.Etsaman, 0, item.Etsaman.Length);
+                    mastersGrid.Rows[sayac].Cells[2].Value = Encoding.ASCII.GetString(item.EstaMan, 0, item.EstaMan.Length);
                     mastersGrid.Rows[sayac].Cells[3].Value = Encoding.ASCII.GetString(item.ShortName, 0, item.ShortName.Length);
                     mastersGrid.Rows[sayac].Cells[4].Value = $"{item.Ip[0]}.{item.Ip[1]}.{item.Ip[2]}.{item.Ip[3]}";
                     // Cell 5 repeats the short name from cell 3.
@@ -127,7 +127,7 @@ namespace WindowsFormsApp1.Presenters
                         }
                     }
 
-                    nodesGrid.Rows[sayac].Cells[2].Value = Encoding.ASCII.GetString(item.Etsaman, 0, item.Etsaman.Length);
+                    nodesGrid.Rows[sayac].Cells[2].Value = Encoding.ASCII.GetString(item.EstaMan, 0, item.EstaMan.Length);
                     nodesGrid.Rows[sayac].Cells[3].Value = Encoding.ASCII.GetString(item.ShortName, 0, item.ShortName.Length);
                     nodesGrid.Rows[sayac].Cells[4].Value = $"{item.Ip[0]}.{item.Ip[1]}.{item.Ip[2]}.{item.Ip[3]}";
                     nodesGrid.Rows[sayac].Cells[5].Value = Encoding.ASCII.GetString(item.ShortName, 0, item.ShortName.Length);

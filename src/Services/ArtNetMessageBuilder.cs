@@ -59,7 +59,7 @@ namespace WindowsFormsApp1.Services
             return data;
         }
 
-        public static byte[] BuildArtRdm(int newSize, byte net, byte address1, byte address2, rdm_packet_s rdmPacket)
+        public static byte[] BuildArtRdm(int newSize, byte net, byte subNet, byte universe, rdm_packet_s rdmPacket)
         {
             byte[] data = new byte[newSize];
             data[0] = Convert.ToByte('A');
@@ -85,7 +85,7 @@ namespace WindowsFormsApp1.Services
             data[20] = 0;
             data[21] = net;
             data[22] = 0;  // Command
-            data[23] = (byte)((address2 & 0x0F) | ((address1 << 4) & 0xF0)); // Address: Sub-Net üst, Universe alt dörtlü
+            data[23] = (byte)((universe & 0x0F) | ((subNet << 4) & 0xF0)); // Address: Sub-Net üst, Universe alt dörtlü
 
             // RDM package
             data[24] = rdmPacket.sub_start_code;

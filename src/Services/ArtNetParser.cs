@@ -91,8 +91,8 @@ namespace WindowsFormsApp1.Services
             result.Oem = data[21];
             result.Ubea = data[22];
             result.Status = data[23];
-            result.Etsaman = new byte[2];
-            Array.Copy(data, 24, result.Etsaman, 0, 2);
+            result.EstaMan = new byte[2];
+            Array.Copy(data, 24, result.EstaMan, 0, 2);
             result.ShortName = new byte[18];
             Array.Copy(data, 26, result.ShortName, 0, 18);
             result.LongName = new byte[64];

@@ -4,7 +4,7 @@ namespace WindowsFormsApp1.Services
 {
     public static class SensorFormatter
     {
-        public static string FormatValue2(byte[] twoBytes, byte unit, byte prefix, byte sensorType)
+        public static string FormatSensorValue(byte[] twoBytes, byte unit, byte prefix, byte sensorType)
         {
             if (twoBytes == null || twoBytes.Length < 2)
                 return "-";

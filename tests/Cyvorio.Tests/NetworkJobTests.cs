@@ -51,7 +51,7 @@ namespace Cyvorio.Tests
                 Assert.True(f.Field<Timer>("timer2").Enabled);
 
                 foreach (var m in new[] { "quit", "discoverDevices", "pauseMonitoring", "identifyAllDevices", "stopIdentifyAllDevicesSetIdentifyDevice",
-                    "patchEditor", "createSnapshot", "restoreFromSnapshot", "userManuel", "feedBacl", "webSites", "about" })
+                    "patchEditor", "createSnapshot", "restoreFromSnapshot", "userManuel", "feedBack", "webSites", "about" })
                     Assert.Equal(new[] { m + "ToolStripMenuItem_Click" }, Handlers(f.Menu(m + "ToolStripMenuItem"), "Click"));
                 foreach (var b in new[] { "button1", "button3", "button4" })
                     Assert.Equal(new[] { b + "_Click" }, Handlers(f.Field<Button>(b), "Click"));
@@ -302,7 +302,7 @@ namespace Cyvorio.Tests
         [Fact]
         public void Job17_VendorLinksReachProcessStart()
         {
-            foreach (var item in new[] { "feedBaclToolStripMenuItem", "webSitesToolStripMenuItem" })
+            foreach (var item in new[] { "feedBackToolStripMenuItem", "webSitesToolStripMenuItem" })
             {
                 var ex = Assert.ThrowsAny<Exception>(() => f.Ui(() => f.Menu(item).PerformClick()));
                 while (ex.InnerException != null) ex = ex.InnerException;

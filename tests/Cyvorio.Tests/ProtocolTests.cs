@@ -174,7 +174,7 @@ namespace Cyvorio.Tests
             Assert.Equal(rdm_properties.DMX_START_ADDRESS, args[1]);
             Assert.False((bool)map.Invoke(form, new object[] { (ushort)0x0201, null }));
 
-            var format = typeof(WindowsFormsApp1.Cyvorio).GetMethod("FormatValue2", BindingFlags.Static | BindingFlags.NonPublic);
+            var format = typeof(WindowsFormsApp1.Cyvorio).GetMethod("FormatSensorValue", BindingFlags.Static | BindingFlags.NonPublic);
             string Format(byte[] v, byte unit, byte prefix, byte type) => (string)format.Invoke(null, new object[] { v, unit, prefix, type });
             Assert.Equal("24 V DC", Format(new byte[] { 0x09, 0x60 }, 0x02, 0x02, 0x01));
             Assert.Equal("2 A DC", Format(new byte[] { 0x00, 0x02 }, 0x05, 0x00, 0x02));
