@@ -39,16 +39,12 @@ namespace WindowsFormsApp1 {
                                     // sits under several nodes, each of them gets the packets.
                                     if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid)
                                     {
-                                        rdm_Packet = new rdm_packet_s();
-                                        identifystatus = new identifystatus();
-                                        identifystatus.identify = 0x01; //identify on
-                                        byteDizi = new byte[] { identifystatus.identify };
+                                        byteDizi = new byte[] { 0x01 }; //identify on
                                         // 0x30 is used for the set request and 0x20 for the
                                         // following get; both requests go to the same device.
                                         rdm_Packet = rdm_parameter(rdm_properties.IDENTIFY_DEVICE, item, item_uid, byteDizi, 0x30);//48
                                         ipAddress = new IPAddress(item.Ip);
                                         Ip = ipAddress.ToString();
-                                        packet_len = 0;
                                         // The packet length is the fixed 49 plus the parameter
                                         // data, so an identify set with its single byte gives 50.
                                         packet_len = 49 + byteDizi.Length;//IDENTIFY DEVICE ON PACKET SEND
@@ -58,8 +54,6 @@ namespace WindowsFormsApp1 {
                                         // system_sleep_time.
                                         Thread.Sleep(system_sleep_time);
                                         rdm_Packet = rdm_parameter(rdm_properties.IDENTIFY_DEVICE, item, item_uid, null, 0x20);//32
-                                        ipAddress = new IPAddress(item.Ip);
-                                        Ip = ipAddress.ToString();
                                         // The get carries no parameter data, so its length is the
                                         // bare 49.
                                         SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
@@ -70,20 +64,14 @@ namespace WindowsFormsApp1 {
                                 {
                                     if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid)
                                     {
-                                        rdm_Packet = new rdm_packet_s();
-                                        identifystatus = new identifystatus();
-                                        identifystatus.identify = 0x00; //identify off
-                                        byteDizi = new byte[] { identifystatus.identify };
+                                        byteDizi = new byte[] { 0x00 }; //identify off
                                         rdm_Packet = rdm_parameter(rdm_properties.IDENTIFY_DEVICE, item, item_uid, byteDizi, 0x30);//48
                                         ipAddress = new IPAddress(item.Ip);
                                         Ip = ipAddress.ToString();
-                                        packet_len = 0;
                                         packet_len = 49 + byteDizi.Length;//IDENTIFY DEVICE OFF PACKET SEND
                                         SendArtNetMessage(CreateArtRDM(packet_len, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                         Thread.Sleep(system_sleep_time);
                                         rdm_Packet = rdm_parameter(rdm_properties.IDENTIFY_DEVICE, item, item_uid, null, 0x20);//32
-                                        ipAddress = new IPAddress(item.Ip);
-                                        Ip = ipAddress.ToString();
                                         SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                     }
                                 }
@@ -103,8 +91,6 @@ namespace WindowsFormsApp1 {
                                 var concatenatedUid = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
                                 if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid)
                                 {
-                                    rdm_Packet = new rdm_packet_s();
-                                    startaddress = new byte[2];
                                     // The validating handler rejects non-integers and negative
                                     // numbers for this column, so Convert.ToUInt32 gets a value
                                     // it can read.
@@ -126,13 +112,10 @@ namespace WindowsFormsApp1 {
                                     rdm_Packet = rdm_parameter(rdm_properties.DMX_START_ADDRESS, item, item_uid, startaddress, 0x30);
                                     ipAddress = new IPAddress(item.Ip);
                                     Ip = ipAddress.ToString();
-                                    packet_len = 0;
                                     packet_len = 49 + startaddress.Length;//NEW START ADDRESS CHANGE PACKET SEND
                                     SendArtNetMessage(CreateArtRDM(packet_len, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                     Thread.Sleep(system_sleep_time);
                                     rdm_Packet = rdm_parameter(rdm_properties.DMX_START_ADDRESS, item, item_uid, null, 0x20);
-                                    ipAddress = new IPAddress(item.Ip);
-                                    Ip = ipAddress.ToString();
                                     SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                 }
                             }
@@ -151,30 +134,22 @@ namespace WindowsFormsApp1 {
                                 concatenatedUid = $"{item_uid.Uid1:X2}{item_uid.Uid2:X2}:{item_uid.Uid3:X2}{item_uid.Uid4:X2}{item_uid.Uid5:X2}{item_uid.Uid6:X2}";
                                 if (dataGridView2.Rows[e.RowIndex].Cells[9].Value != null && dataGridView2.Rows[e.RowIndex].Cells[9].Value.ToString() == concatenatedUid)
                                 {
-                                    rdm_Packet = new rdm_packet_s();
                                     // If the label cell is null, devicelabel keeps whatever value
                                     // it had before, so the label from an earlier edit may be sent
                                     // again.
                                     if (dataGridView2.Rows[e.RowIndex].Cells[8].Value != null)
                                     {
-                                        // This array is replaced straight away; the UTF-8 byte
-                                        // count can be larger than the character count for
-                                        // non-ASCII text.
-                                        devicelabel = new byte[dataGridView2.Rows[e.RowIndex].Cells[8].Value.ToString().Length];
                                         devicelabel = Encoding.UTF8.GetBytes(dataGridView2.Rows[e.RowIndex].Cells[8].Value.ToString());
                                     }
                                     rdm_Packet = rdm_parameter(rdm_properties.DEVICE_LABEL, item, item_uid, devicelabel, 0x30);//48
                                     ipAddress = new IPAddress(item.Ip);
                                     Ip = ipAddress.ToString();
-                                    packet_len = 0;
                                     // The label length in bytes is added, so a 10-byte label gives
                                     // 59.
                                     packet_len = 49 + devicelabel.Length;//NEW DEVICE LABEL PACKET SEND
                                     SendArtNetMessage(CreateArtRDM(packet_len, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                     Thread.Sleep(system_sleep_time);
                                     rdm_Packet = rdm_parameter(rdm_properties.DEVICE_LABEL, item, item_uid, null, 0x20);
-                                    ipAddress = new IPAddress(item.Ip);
-                                    Ip = ipAddress.ToString();
                                     SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                 }
                             }

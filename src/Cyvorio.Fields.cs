@@ -75,7 +75,6 @@ namespace WindowsFormsApp1
         private device_info device_Info;
         private soft_ver_label soft_Ver_Label;
         private identifystatus Identifystatus;
-        private identifystatus identifystatus;
         private supportedparameter SupportedParameter;
         private comms_status comms_Status;
         private manufacturer_label manufacturer_Label;

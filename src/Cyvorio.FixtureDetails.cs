@@ -219,7 +219,6 @@ namespace WindowsFormsApp1
                             dataGridView3.Rows[uidproportiesID - 1].Cells[1].ReadOnly = true;
                             dataGridView3.Rows[uidproportiesID - 1].Cells[2].ReadOnly = true;
                             dataGridView3.Rows[uidproportiesID - 1].Cells[3].ReadOnly = true;
-                            birlesikDeger = (uint)((uidResponse.Device_Info[0].Sub_Device_CountL & 0xFF00) | ((uidResponse.Device_Info[0].Sub_Device_CountH << 8) & 0xFF));
                             dataGridView3.Rows[uidproportiesID - 1].Cells[0].Value = uidproportiesID;
                             dataGridView3.Rows[uidproportiesID - 1].Cells[1].Value = "Sensor Count";
                             byte sensorCountValue = 0;

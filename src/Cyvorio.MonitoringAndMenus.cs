@@ -79,7 +79,6 @@ namespace WindowsFormsApp1
                                 time_fark = DateTime.Now - b.time[0];
                                 if (time_fark.TotalSeconds < 30)
                                 {
-                                    rdm_Packet = new rdmnode.rdm_packet_s();
                                     // The request chain runs in a fixed order: DEVICE_INFO,
                                     // SOFTWARE_VERSION_LABEL, IDENTIFY_DEVICE,
                                     // SUPPORTED_PARAMETERS. Each step runs only when the previous
@@ -352,19 +351,13 @@ namespace WindowsFormsApp1
                         {
                             
                             {
-                                rdm_Packet = new rdmnode.rdm_packet_s();
-                                identifystatus = new rdmnode.identifystatus();
-
                                 // 1 switches identify on.
-                                identifystatus.identify = 1;
-
-                                byteDizi = new byte[] { identifystatus.identify };
+                                byteDizi = new byte[] { 1 };
                                 // Builds a SET command. The parameter data is one byte, so the
                                 // Art-Net length becomes 49 + 1 = 50.
                                 rdm_Packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.IDENTIFY_DEVICE, a, b, byteDizi, 48);
                                 ipAddress = new System.Net.IPAddress(a.Ip);
                                 Ip = ipAddress.ToString();
-                                packet_len = 0;
                                 packet_len = 49 + byteDizi.Length;
                                 SendArtNetMessage(CreateArtRDM(packet_len, a.SubH, a.Sub, a.SwOut[0], rdm_Packet), Ip);
                                 // The two sleeps give the fixture time between the SET and the
@@ -373,8 +366,6 @@ namespace WindowsFormsApp1
                                 Thread.Sleep(system_sleep_time);
                                 Thread.Sleep(system_sleep_time);
                                 rdm_Packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.IDENTIFY_DEVICE, a, b, null, 32);
-                                ipAddress = new System.Net.IPAddress(a.Ip);
-                                Ip = ipAddress.ToString();
                                 SendArtNetMessage(CreateArtRDM(49, a.SubH, a.Sub, a.SwOut[0], rdm_Packet), Ip);
                                 Thread.Sleep(system_sleep_time);
                                 Thread.Sleep(system_sleep_time);
@@ -401,23 +392,15 @@ namespace WindowsFormsApp1
                         {
                           
                             {
-                                rdm_Packet = new rdmnode.rdm_packet_s();
-                                identifystatus = new rdmnode.identifystatus();
-
-                                identifystatus.identify = 0;
-
-                                byteDizi = new byte[] { identifystatus.identify };
+                                byteDizi = new byte[] { 0 };
                                 rdm_Packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.IDENTIFY_DEVICE, a, b, byteDizi, 48);
                                 ipAddress = new System.Net.IPAddress(a.Ip);
                                 Ip = ipAddress.ToString();
-                                packet_len = 0;
                                 packet_len = 49 + byteDizi.Length;
                                 SendArtNetMessage(CreateArtRDM(packet_len, a.SubH, a.Sub, a.SwOut[0], rdm_Packet), Ip);
                                 Thread.Sleep(system_sleep_time);
                                 Thread.Sleep(system_sleep_time);
                                 rdm_Packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.IDENTIFY_DEVICE, a, b, null, 32);
-                                ipAddress = new System.Net.IPAddress(a.Ip);
-                                Ip = ipAddress.ToString();
                                 SendArtNetMessage(CreateArtRDM(49, a.SubH, a.Sub, a.SwOut[0], rdm_Packet), Ip);
                                 Thread.Sleep(system_sleep_time);
                                 Thread.Sleep(system_sleep_time);
@@ -462,23 +445,15 @@ namespace WindowsFormsApp1
                         {
                             
                             {
-                                rdm_Packet = new rdmnode.rdm_packet_s();
-                                identifystatus = new rdmnode.identifystatus();
-
-                                identifystatus.identify = 1;
-
-                                byteDizi = new byte[] { identifystatus.identify };
+                                byteDizi = new byte[] { 1 };
                                 rdm_Packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.IDENTIFY_DEVICE, a, b, byteDizi, 48);
                                 ipAddress = new System.Net.IPAddress(a.Ip);
                                 Ip = ipAddress.ToString();
-                                packet_len = 0;
                                 packet_len = 49 + byteDizi.Length;
                                 SendArtNetMessage(CreateArtRDM(packet_len, a.SubH, a.Sub, a.SwOut[0], rdm_Packet), Ip);
                                 Thread.Sleep(system_sleep_time);
                                 Thread.Sleep(system_sleep_time);
                                 rdm_Packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.IDENTIFY_DEVICE, a, b, null, 32);
-                                ipAddress = new System.Net.IPAddress(a.Ip);
-                                Ip = ipAddress.ToString();
                                 SendArtNetMessage(CreateArtRDM(49, a.SubH, a.Sub, a.SwOut[0], rdm_Packet), Ip);
                                 Thread.Sleep(system_sleep_time);
                                 Thread.Sleep(system_sleep_time);
@@ -505,23 +480,15 @@ namespace WindowsFormsApp1
                         {
                      
                             {
-                                rdm_Packet = new rdmnode.rdm_packet_s();
-                                identifystatus = new rdmnode.identifystatus();
-
-                                identifystatus.identify = 0;
-
-                                byteDizi = new byte[] { identifystatus.identify };
+                                byteDizi = new byte[] { 0 };
                                 rdm_Packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.IDENTIFY_DEVICE, a, b, byteDizi, 48);
                                 ipAddress = new System.Net.IPAddress(a.Ip);
                                 Ip = ipAddress.ToString();
-                                packet_len = 0;
                                 packet_len = 49 + byteDizi.Length;
                                 SendArtNetMessage(CreateArtRDM(packet_len, a.SubH, a.Sub, a.SwOut[0], rdm_Packet), Ip);
                                 Thread.Sleep(system_sleep_time);
                                 Thread.Sleep(system_sleep_time);
                                 rdm_Packet = rdmnode.rdm_parameter(rdmnode.rdm_properties.IDENTIFY_DEVICE, a, b, null, 32);
-                                ipAddress = new System.Net.IPAddress(a.Ip);
-                                Ip = ipAddress.ToString();
                                 SendArtNetMessage(CreateArtRDM(49, a.SubH, a.Sub, a.SwOut[0], rdm_Packet), Ip);
                                 Thread.Sleep(system_sleep_time);
                                 Thread.Sleep(system_sleep_time);
@@ -695,8 +662,7 @@ namespace WindowsFormsApp1
         private WindowsFormsApp1.Models.SnapshotData CreateSnapshot()
         {
             // The snapshot is built from the live master list at the moment of the click.
-            WindowsFormsApp1.Models.SnapshotData snapshotData = _snapshotService.Create(rdmmasterlist);
-            return snapshotData;
+            return _snapshotService.Create(rdmmasterlist);
         }
     }
 }

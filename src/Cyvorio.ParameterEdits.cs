@@ -62,16 +62,12 @@ namespace WindowsFormsApp1
                                             // every node and UID is visited.
                                             if (dataGridView3.Rows[8].Cells[2].Value != null && dataGridView3.Rows[8].Cells[2].Value.ToString() == uidText)
                                             {
-                                                rdm_Packet = new rdm_packet_s();
-                                                identifystatus = new identifystatus();
-                                                identifystatus.identify = 0x01;
-                                                byteDizi = new byte[] { identifystatus.identify };
+                                                byteDizi = new byte[] { 0x01 };
                                                 // 48 is passed for the SET and 32 for the GET in
                                                 // every branch.
                                                 rdm_Packet = rdm_parameter(rdm_properties.IDENTIFY_DEVICE, item, item2, byteDizi, 48);
                                                 ipAddress = new IPAddress(item.Ip);
                                                 Ip = ipAddress.ToString();
-                                                packet_len = 0;
                                                 // The ArtRDM length is 49 plus the parameter data.
                                                 // Identify carries one byte, so the length is 50.
                                                 packet_len = 49 + byteDizi.Length;
@@ -91,20 +87,14 @@ namespace WindowsFormsApp1
                                         {
                                             if (dataGridView3.Rows[8].Cells[2].Value != null && dataGridView3.Rows[8].Cells[2].Value.ToString() == uidText)
                                             {
-                                                rdm_Packet = new rdm_packet_s();
-                                                identifystatus = new identifystatus();
-                                                identifystatus.identify = 0x00;
-                                                byteDizi = new byte[] { identifystatus.identify };
+                                                byteDizi = new byte[] { 0x00 };
                                                 rdm_Packet = rdm_parameter(rdm_properties.IDENTIFY_DEVICE, item, item2, byteDizi, 48);
                                                 ipAddress = new IPAddress(item.Ip);
                                                 Ip = ipAddress.ToString();
-                                                packet_len = 0;
                                                 packet_len = 49 + byteDizi.Length;
                                                 SendArtNetMessage(CreateArtRDM(packet_len, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                                 System.Threading.Thread.Sleep(Cyvorio.system_sleep_time);
                                                 rdm_Packet = rdm_parameter(rdm_properties.IDENTIFY_DEVICE, item, item2, null, 32);
-                                                ipAddress = new IPAddress(item.Ip);
-                                                Ip = ipAddress.ToString();
                                                 SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                             }
                                         }
@@ -126,8 +116,6 @@ namespace WindowsFormsApp1
                                         // NullReferenceException.
                                         if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid)
                                         {
-                                            rdm_Packet = new rdm_packet_s();
-                                            startaddress = new byte[2];
                                             // Values above 65535 are clamped to 65535. Negative and
                                             // non-numeric values are refused by CellValidating.
                                             if (!(System.Convert.ToUInt32(dataGridView3.Rows[e.RowIndex].Cells[e.ColumnIndex].Value) > 65535))
@@ -149,13 +137,10 @@ namespace WindowsFormsApp1
                                             rdm_Packet = rdm_parameter(rdm_properties.DMX_START_ADDRESS, item, item2, startaddress, 48);
                                             ipAddress = new IPAddress(item.Ip);
                                             Ip = ipAddress.ToString();
-                                            packet_len = 0;
                                             packet_len = 49 + startaddress.Length;
                                             SendArtNetMessage(CreateArtRDM(packet_len, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                             System.Threading.Thread.Sleep(Cyvorio.system_sleep_time);
                                             rdm_Packet = rdm_parameter(rdm_properties.DMX_START_ADDRESS, item, item2, null, 32);
-                                            ipAddress = new IPAddress(item.Ip);
-                                            Ip = ipAddress.ToString();
                                             SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                         }
                                     }
@@ -174,12 +159,6 @@ namespace WindowsFormsApp1
 
                                         if (dataGridView3.Rows[8].Cells[2].Value.ToString() == concatenatedUid)
                                         {
-                                            rdm_Packet = new rdm_packet_s();
-
-                                            // This array is replaced on the next line. Its size
-                                            // comes from the character count, which differs from
-                                            // the UTF-8 byte count for non-ASCII text.
-                                            devicelabel = new byte[dataGridView3.Rows[e.RowIndex].Cells[2].Value.ToString().Length];
                                             // The label is sent as raw UTF-8 bytes with no
                                             // terminator. The packet length follows the byte
                                             // count, so "Ön" is 3 bytes and gives a length of 52.
@@ -188,13 +167,10 @@ namespace WindowsFormsApp1
                                             rdm_Packet = rdm_parameter(rdm_properties.DEVICE_LABEL, item, item2, devicelabel, 48);
                                             ipAddress = new IPAddress(item.Ip);
                                             Ip = ipAddress.ToString();
-                                            packet_len = 0;
                                             packet_len = 49 + devicelabel.Length;
                                             SendArtNetMessage(CreateArtRDM(packet_len, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                             System.Threading.Thread.Sleep(Cyvorio.system_sleep_time);
                                             rdm_Packet = rdm_parameter(rdm_properties.DEVICE_LABEL, item, item2, null, 32);
-                                            ipAddress = new IPAddress(item.Ip);
-                                            Ip = ipAddress.ToString();
                                             SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                         }
                                     }
@@ -226,18 +202,14 @@ namespace WindowsFormsApp1
                                                     byteList.Add(BitConverter.GetBytes(System.Convert.ToUInt16(dataGridView3.Rows[i].Cells[2].Value))[0]);
                                                 }
                                             }
-                                            rdm_Packet = new rdm_packet_s();
                                             byteDizi = byteList.ToArray();
                                             rdm_Packet = rdm_parameter(rdm_properties.OUTPUT_THRESHOLD, item, item2, byteDizi, 48);
                                             ipAddress = new IPAddress(item.Ip);
                                             Ip = ipAddress.ToString();
-                                            packet_len = 0;
                                             packet_len = 49 + byteDizi.Length;
                                             SendArtNetMessage(CreateArtRDM(packet_len, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                             System.Threading.Thread.Sleep(Cyvorio.system_sleep_time);
                                             rdm_Packet = rdm_parameter(rdm_properties.OUTPUT_THRESHOLD, item, item2, null, 32);
-                                            ipAddress = new IPAddress(item.Ip);
-                                            Ip = ipAddress.ToString();
                                             SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                         }
                                     }
@@ -286,18 +258,14 @@ namespace WindowsFormsApp1
                                                     byteList.Add((byte)value);
                                                 }
                                             }
-                                            rdm_Packet = new rdm_packet_s();
                                             byteDizi = byteList.ToArray();
                                             rdm_Packet = rdm_parameter(rdm_properties.CH5_PWM, item, item2, byteDizi, 48);
                                             ipAddress = new IPAddress(item.Ip);
                                             Ip = ipAddress.ToString();
-                                            packet_len = 0;
                                             packet_len = 49 + byteDizi.Length;
                                             SendArtNetMessage(CreateArtRDM(packet_len, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                             System.Threading.Thread.Sleep(Cyvorio.system_sleep_time);
                                             rdm_Packet = rdm_parameter(rdm_properties.CH5_PWM, item, item2, null, 32);
-                                            ipAddress = new IPAddress(item.Ip);
-                                            Ip = ipAddress.ToString();
                                             SendArtNetMessage(CreateArtRDM(49, item.SubH, item.Sub, item.SwOut[0], rdm_Packet), Ip);
                                         }
                                     }

@@ -697,7 +697,6 @@ namespace WindowsFormsApp1
                                         // and index 1 is the low byte.
                                         if (rdmmasterlist[i].UidList[j].Device_Info.Count > 0 && dmxstartaddress.address.Length >= 2)
                                         {
-                                            device_Info = new device_info();
                                             device_Info = rdmmasterlist[i].UidList[j].Device_Info[0];
                                             device_Info.DMX512_Start_AddressH = dmxstartaddress.address[0];
                                             device_Info.DMX512_Start_AddressL = dmxstartaddress.address[1];
