@@ -36,7 +36,7 @@ namespace WindowsFormsApp1
             public List<EstaManufacturer> Manufacturers { get; set; }
         }
 
-        public static int system_sleep_time = (int)40;
+        public static int system_sleep_time = 40;
         public static List<ArtnetReply> rdmmasterlist = new List<ArtnetReply>();
         /// <summary>
         /// Range(10, 19) yields 10..28, so the list runs "1.0" to "2.8" in steps of 0.1; invariant

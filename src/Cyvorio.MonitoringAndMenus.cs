@@ -127,7 +127,7 @@ namespace WindowsFormsApp1
                                         // The count is big-endian across two bytes. For example,
                                         // H=0x00 and L=0x03 gives 3, so sensors 0, 1 and 2 are
                                         // asked for.
-                                        int sensorCount = ((int)b.Device_Info[0].Sensor_CountH << 8) | b.Device_Info[0].Sensor_CountL;
+                                        int sensorCount = (b.Device_Info[0].Sensor_CountH << 8) | b.Device_Info[0].Sensor_CountL;
 
                                         if (sensorCount > 0)
                                         {

@@ -750,7 +750,7 @@ namespace WindowsFormsApp1
                                     rdmmasterlist[i].UidList[j].outputthresholds.Clear();
 
                                     for (int k = 0; artRDM.rdm_packetVal.parameter_data != null &&
-                                        k + 1 < Convert.ToInt32(artRDM.rdm_packetVal.param_data_len) &&
+                                        k + 1 < artRDM.rdm_packetVal.param_data_len &&
                                         k + 1 < artRDM.rdm_packetVal.parameter_data.Length; k += 2)
                                     {
                                         if(k >= 0 && k <= 255) 
@@ -792,7 +792,7 @@ namespace WindowsFormsApp1
                                     rdmmasterlist[i].UidList[j] = rdmUid;
 
                                     for (int k = 0; artRDM.rdm_packetVal.parameter_data != null &&
-                                        k < Convert.ToInt32(artRDM.rdm_packetVal.param_data_len) &&
+                                        k < artRDM.rdm_packetVal.param_data_len &&
                                         k < artRDM.rdm_packetVal.parameter_data.Length; k++)
                                     {
                                         ch5_Pwm.pwm = artRDM.rdm_packetVal.parameter_data[k];
@@ -914,7 +914,7 @@ namespace WindowsFormsApp1
                                         }
                                         else if (artRDM.rdm_packetVal.param_data_len == 1 && artRDM.rdm_packetVal.parameter_data.Length >= 1)
                                         {
-                                            rawFreq = (ushort)artRDM.rdm_packetVal.parameter_data[0];
+                                            rawFreq = artRDM.rdm_packetVal.parameter_data[0];
                                         }
                                     }
                                     // clamp to range 1..900 (units 100Hz)

@@ -80,7 +80,7 @@ namespace WindowsFormsApp1
                             Array.Copy(rdmMessage.RdmPacket, 23,
                                 rdmMessage.rdm_packetVal.parameter_data, 0,
                                 Math.Min(avail,
-                                    (int)rdmMessage.rdm_packetVal.param_data_len));
+                                    rdmMessage.rdm_packetVal.param_data_len));
                         }
                     }
                 }

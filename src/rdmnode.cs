@@ -215,7 +215,7 @@ namespace WindowsFormsApp1
             {
                 // Takes the low byte of the length, so data of 256 bytes or more would wrap, for
                 // example 300 becoming 44; message_length is a byte as well.
-                rdmPacket.param_data_len = BitConverter.GetBytes(rdmPacket.parameter_data.Length)[0];
+                rdmPacket.param_data_len = (byte)rdmPacket.parameter_data.Length;
             }
             else 
             {

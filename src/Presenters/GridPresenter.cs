@@ -153,9 +153,9 @@ namespace WindowsFormsApp1.Presenters
                         // Universe = SubH in bits 8..11, Sub's low nibble in bits 4..7 and the low
                         // nibble of SwOut[0] in bits 0..3; for example SubH=0, Sub=1, SwOut[0]=2
                         // gives 18.
-                        nodesGrid.Rows[sayac].Cells[12].Value = (uint)(((uint)(item.SwOut[0] & 0x0F) | ((uint)(item.Sub << 4) & 0xF0)) | (((uint)item.SubH << 8) & 0xFF0));
-                        nodesGrid.Rows[sayac].Cells[13].Value = (uint)((uid.Device_Info[0].DMX512_Start_AddressL & 0xFFU) | ((uint)(uid.Device_Info[0].DMX512_Start_AddressH << 8) & 0xFF00U));
-                        nodesGrid.Rows[sayac].Cells[14].Value = (uint)((uid.Device_Info[0].DMX512_FootprintL & 0xFFU) | ((uint)(uid.Device_Info[0].DMX512_FootprintH << 8) & 0xFF00U));
+                        nodesGrid.Rows[sayac].Cells[12].Value = ((uint)(item.SwOut[0] & 0x0F) | ((uint)(item.Sub << 4) & 0xF0)) | (((uint)item.SubH << 8) & 0xFF0);
+                        nodesGrid.Rows[sayac].Cells[13].Value = (uid.Device_Info[0].DMX512_Start_AddressL & 0xFFU) | ((uint)(uid.Device_Info[0].DMX512_Start_AddressH << 8) & 0xFF00U);
+                        nodesGrid.Rows[sayac].Cells[14].Value = (uid.Device_Info[0].DMX512_FootprintL & 0xFFU) | ((uint)(uid.Device_Info[0].DMX512_FootprintH << 8) & 0xFF00U);
                     }
                     else
                     {

@@ -15,7 +15,7 @@ namespace WindowsFormsApp1.Services
             data[4] = Convert.ToByte('N');
             data[5] = Convert.ToByte('e');
             data[6] = Convert.ToByte('t');
-            data[7] = Convert.ToByte(0x00);
+            data[7] = 0x00;
             data[8] = 0x00;
             data[9] = 0x20; // OpPoll (0x2000)
             data[10] = 0x00;
@@ -33,7 +33,7 @@ namespace WindowsFormsApp1.Services
             data[4] = Convert.ToByte('N');
             data[5] = Convert.ToByte('e');
             data[6] = Convert.ToByte('t');
-            data[7] = Convert.ToByte(0x00);
+            data[7] = 0x00;
             data[8] = 0x00;
             data[9] = 0x80; // OpTodRequest (0x8000)
             data[10] = 0x00;
@@ -69,7 +69,7 @@ namespace WindowsFormsApp1.Services
             data[4] = Convert.ToByte('N');
             data[5] = Convert.ToByte('e');
             data[6] = Convert.ToByte('t');
-            data[7] = Convert.ToByte(0x00);
+            data[7] = 0x00;
             data[8] = 0x00;
             data[9] = 0x83; // Opcode byte 1
             data[10] = 0x00;

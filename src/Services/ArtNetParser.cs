@@ -36,7 +36,7 @@ namespace WindowsFormsApp1.Services
             if (artTodData.UidCount != 0)
             {
                 artTodData.ToD = new List<uid>();
-                int uidCount = Math.Min((int)artTodData.UidCount, Math.Max(0, data.Length - 28) / 6);
+                int uidCount = Math.Min(artTodData.UidCount, Math.Max(0, data.Length - 28) / 6);
                 for (int j = 0; j < uidCount * 6; j += 6)
                 {
                     uid item = new uid
