@@ -369,29 +369,29 @@ namespace WindowsFormsApp1 {
         {
             switch (pid)
             {
-                case 0x0082:
+                case (ushort)rdm_properties.DEVICE_LABEL:
                     property = rdm_properties.DEVICE_LABEL; return true;
-                case 0x0060:
+                case (ushort)rdm_properties.DEVICE_INFO:
                     property = rdm_properties.DEVICE_INFO; return true;
-                case 0x0080:
+                case (ushort)rdm_properties.DEVICE_MODEL_DESCRIPTION:
                     property = rdm_properties.DEVICE_MODEL_DESCRIPTION; return true;
-                case 0x0081:
+                case (ushort)rdm_properties.MANUFACTURER_LABEL:
                     property = rdm_properties.MANUFACTURER_LABEL; return true;
-                case 0x00E0:
+                case (ushort)rdm_properties.DMX_PERSONALITY:
                     property = rdm_properties.DMX_PERSONALITY; return true;
-                case 0x00F0:
+                case (ushort)rdm_properties.DMX_START_ADDRESS:
                     property = rdm_properties.DMX_START_ADDRESS; return true;
-                case 0x1000:
+                case (ushort)rdm_properties.IDENTIFY_DEVICE:
                     property = rdm_properties.IDENTIFY_DEVICE; return true;
-                case 0x8001:
+                case (ushort)rdm_properties.OUTPUT_THRESHOLD:
                     property = rdm_properties.OUTPUT_THRESHOLD; return true;
-                case 0x8002:
+                case (ushort)rdm_properties.CH5_PWM:
                     property = rdm_properties.CH5_PWM; return true;
-                case 0x8003:
+                case (ushort)rdm_properties.CHANNEL_COUNT:
                     property = rdm_properties.CHANNEL_COUNT; return true;
-                case 0x8004:
+                case (ushort)rdm_properties.GAMMA_CORRECTION:
                     property = rdm_properties.GAMMA_CORRECTION; return true;
-                case 0x8005:
+                case (ushort)rdm_properties.PWM_FREQUENCY:
                     property = rdm_properties.PWM_FREQUENCY; return true;
                 default:
                     property = default(rdm_properties);
