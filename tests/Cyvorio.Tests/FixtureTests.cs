@@ -12,13 +12,13 @@ using Form = WindowsFormsApp1.Cyvorio;
 namespace Cyvorio.Tests
 {
     [Collection("Form")]
-    public class FixtureJobTests
+    public class FixtureTests
     {
         private const string Uid = "0934:00000001";
         private readonly FormFixture f;
         private readonly ArtNetNode.Fixture node;
 
-        public FixtureJobTests(FormFixture fixture)
+        public FixtureTests(FormFixture fixture)
         {
             f = fixture;
             f.Discover();
@@ -34,7 +34,7 @@ namespace Cyvorio.Tests
         private int Requests(byte cc, ushort pid) => f.RequestCount(cc, pid);
 
         [Fact]
-        public void Job07_ClickingAFixtureFillsParametersAndSensors()
+        public void ClickingAFixtureFillsParametersAndSensors()
         {
             Assert.Equal(Uid, f.Cell("dataGridView3", 8, 2));
             Assert.Equal("Unique ID", f.Cell("dataGridView3", 8, 1));
@@ -58,7 +58,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job08_EditingTheDevicesGridSetsTheFixtureAndShowsTheValueReadBack()
+        public void EditingTheDevicesGridSetsTheFixtureAndShowsTheValueReadBack()
         {
             int row = f.RowOf("dataGridView2", 9, Uid);
             string label = node.DeviceLabel;
@@ -106,7 +106,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job09_EditingTheParametersGridSendsEachKindOfSet()
+        public void EditingTheParametersGridSendsEachKindOfSet()
         {
             var saved = (node.Identify, node.StartAddress, node.DeviceLabel, node.ChannelCount, node.Gamma, node.PwmFrequency,
                 node.Thresholds.Select(t => (byte[])t.Clone()).ToList(), node.Ch5Pwm.ToList());
@@ -160,7 +160,7 @@ namespace Cyvorio.Tests
         }));
 
         [Fact]
-        public void Job10_GetParameterReadsTheRowsPid()
+        public void GetParameterReadsTheRowsPid()
         {
             foreach (var (name, pid) in new[] { ("Manufacturer Label", (ushort)0x0081), ("Gamma Correction", (ushort)0x8004) })
             {
@@ -174,7 +174,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job11_SensorsTabRequestsValuesShowsUnitsAndColoursOutOfRangeRows()
+        public void SensorsTabRequestsValuesShowsUnitsAndColoursOutOfRangeRows()
         {
             var tabs = f.Field<TabControl>("tabControlParams");
             short present = node.Sensors[0].Present;
@@ -222,7 +222,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job13_FilterBoxesHideRowsWithoutTheText()
+        public void FilterBoxesHideRowsWithoutTheText()
         {
             int Visible(string grid) => f.Ui(() => f.Grid(grid).Rows.Cast<DataGridViewRow>().Count(r => r.Visible));
             f.Ui(() => f.Field<TextBox>("textBox2").Text = "other maker");
@@ -237,7 +237,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job15_PatchWindowListsFixturesAndFollowsReplies()
+        public void PatchWindowListsFixturesAndFollowsReplies()
         {
             string label = node.DeviceLabel;
             ushort address = node.StartAddress;
@@ -274,7 +274,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job16_AboutOpensOneWindow()
+        public void AboutOpensOneWindow()
         {
             f.Ui(() => f.Menu("aboutToolStripMenuItem").PerformClick());
             var about = f.Field<CYVORIOEXPLORER.About>("about");
@@ -285,7 +285,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job18And19_SnapshotIsWrittenAsIndentedJsonAndRestoredIntoBothGrids()
+        public void SnapshotIsWrittenAsIndentedJsonAndRestoredIntoBothGrids()
         {
             var json = JsonConvert.SerializeObject(f.Call("CreateSnapshot"), Formatting.Indented);
             Assert.Contains("\n  \"ArtnetReplies\": [", json.Replace("\r", ""));
@@ -319,7 +319,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job20_UserManuelRebuildsTheDevicesGrid()
+        public void UserManuelRebuildsTheDevicesGrid()
         {
             f.Ui(() => f.Grid("dataGridView2").Rows.Clear());
             f.Ui(() => f.Menu("userManuelToolStripMenuItem").PerformClick());
@@ -328,7 +328,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job21_QuitClosesTheWindow()
+        public void QuitClosesTheWindow()
         {
             bool closing = false;
             FormClosingEventHandler keepOpen = (s, e) => { closing = true; e.Cancel = true; };

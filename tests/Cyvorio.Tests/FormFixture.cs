@@ -86,7 +86,7 @@ namespace Cyvorio.Tests
         public RdmRequest LastRequest(byte commandClass, ushort pid) =>
             Node.RequestsSnapshot().Last(r => r.CommandClass == commandClass && r.Pid == pid);
 
-        // Poll, monitor until every fixture's data is read in, then pause: the state most jobs start from.
+        // Poll, monitor until every fixture's data is read in, then pause: the state most tests start from.
         public void Discover()
         {
             bool Complete() => Ui(() => WindowsFormsApp1.Cyvorio.rdmmasterlist.ToArray().Sum(n => n.UidList.ToArray().Count(u =>

@@ -14,11 +14,11 @@ using Form = WindowsFormsApp1.Cyvorio;
 namespace Cyvorio.Tests
 {
     [Collection("Form")]
-    public class NetworkJobTests
+    public class NetworkTests
     {
         private readonly FormFixture f;
 
-        public NetworkJobTests(FormFixture fixture) { f = fixture; }
+        public NetworkTests(FormFixture fixture) { f = fixture; }
 
         private int Logged(string what) => f.Node.LogSnapshot().Count(l => l.StartsWith("recv") && l.Contains(what));
 
@@ -36,7 +36,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job01_StartShowsTheWindowWithItsControlsJoinedAndListensOn6454()
+        public void StartShowsTheWindowWithItsControlsJoinedAndListensOn6454()
         {
             Assert.Equal(6454, ((IPEndPoint)f.Field<UdpClient>("udpClient").Client.LocalEndPoint).Port);
             f.Ui(() =>
@@ -80,7 +80,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job02_PollNowListsTheNodeInTheInterfacesGrid()
+        public void PollNowListsTheNodeInTheInterfacesGrid()
         {
             f.Ui(() => { Form.rdmmasterlist.Clear(); f.Grid("dataGridView1").Rows.Clear(); f.Grid("dataGridView2").Rows.Clear(); });
             int polls = Logged("ArtPoll");
@@ -94,7 +94,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job03_MonitoringPollsAsksTheTableOfDevicesAndFixturesThenPauses()
+        public void MonitoringPollsAsksTheTableOfDevicesAndFixturesThenPauses()
         {
             f.Ui(() => { Form.rdmmasterlist.Clear(); f.Grid("dataGridView1").Rows.Clear(); f.Grid("dataGridView2").Rows.Clear(); });
             int polls = Logged("ArtPoll"), tods = Logged("ArtTodRequest"), rdm = Logged("ArtRdm GET");
@@ -109,7 +109,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job04And05_FixturesAreListedWithMakerNamesAndTheirDataReadIn()
+        public void FixturesAreListedWithMakerNamesAndTheirDataReadIn()
         {
             f.Discover();
             f.Ui(() => f.Call("userManuelToolStripMenuItem_Click", null, EventArgs.Empty));
@@ -154,7 +154,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job06_AFixtureMissingFromTheTableForOver120sIsMarkedAndClearsWhenBack()
+        public void AFixtureMissingFromTheTableForOver120sIsMarkedAndClearsWhenBack()
         {
             f.Discover();
             f.Ui(() => f.Call("userManuelToolStripMenuItem_Click", null, EventArgs.Empty));
@@ -255,7 +255,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job12_IdentifyAllAndStopFromButtonsAndMenu()
+        public void IdentifyAllAndStopFromButtonsAndMenu()
         {
             f.Discover();
             f.Ui(() => f.Call("userManuelToolStripMenuItem_Click", null, EventArgs.Empty));
@@ -278,7 +278,7 @@ namespace Cyvorio.Tests
         }));
 
         [Fact]
-        public void Job14_OpenANodesWebPageFromBothGridMenus()
+        public void OpenANodesWebPageFromBothGridMenus()
         {
             f.Discover();
             f.Ui(() => { f.Call("UpdateRdmMasterGridView"); f.Call("userManuelToolStripMenuItem_Click", null, EventArgs.Empty); });
@@ -300,7 +300,7 @@ namespace Cyvorio.Tests
         }
 
         [Fact]
-        public void Job17_VendorLinksReachProcessStart()
+        public void VendorLinksReachProcessStart()
         {
             foreach (var item in new[] { "feedBackToolStripMenuItem", "webSitesToolStripMenuItem" })
             {
