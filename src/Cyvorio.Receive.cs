@@ -564,7 +564,7 @@ namespace WindowsFormsApp1
                             }
                         }
                     }
-                    else if (artRDM.rdm_packetVal.PID_L == 0x81 && artRDM.rdm_packetVal.PID_H == 0x00) // Manufacturer Lable
+                    else if (artRDM.rdm_packetVal.PID_L == 0x81 && artRDM.rdm_packetVal.PID_H == 0x00) // Manufacturer Label
                     {
                         for (int i = 0; i < rdmmasterlist.Count; i++)
                         {
@@ -600,7 +600,7 @@ namespace WindowsFormsApp1
                             }
                         }
                     }
-                    else if (artRDM.rdm_packetVal.PID_L == 0x82 && artRDM.rdm_packetVal.PID_H == 0x00) // Device Lable
+                    else if (artRDM.rdm_packetVal.PID_L == 0x82 && artRDM.rdm_packetVal.PID_H == 0x00) // Device Label
                     {
                         for (int i = 0; i < rdmmasterlist.Count; i++)
                         {
