@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -94,24 +95,44 @@ namespace Cyvorio.Tests
                 (u.Uid1 != 0x09 || (u.pwmFrequencies != null && u.pwmFrequencies.Count > 0 && u.gammaCorrections != null &&
                  u.gammaCorrections.Count > 0 && u.channelCounts != null && u.channelCounts.Count > 0 && u.ch5_Pwms.Count > 0 &&
                  u.outputthresholds.Count > 0)))) == 3);
-            if (Complete()) return;
+            if (Complete()) { Quiet(); return; }
             WindowsFormsApp1.Cyvorio.count = 230;
             Ui(() => Menu("discoverDevicesToolStripMenuItem").PerformClick());
             Assert.True(WaitUntil(Complete, 60000), "fixture data not read in " + string.Join(" | ", Ui(() => WindowsFormsApp1.Cyvorio.rdmmasterlist.ToArray().SelectMany(n => n.UidList.ToArray()).Select(u =>
                 $"{u.Uid1:X2}{u.Uid6}: di{u.Device_Info.Count} id{u.Identifystatus.Count} dl{u.device_Labels.Count} sd{u.Sensor_Definitions.Count} cs{u.Commsstatus.Count} pf{u.pwmFrequencies?.Count} g{u.gammaCorrections?.Count} cc{u.channelCounts?.Count} p{u.ch5_Pwms.Count} t{u.outputthresholds.Count} time{(DateTime.Now - u.time[0]).TotalSeconds:0}"))));
             Ui(() => Menu("pauseMonitoringToolStripMenuItem").PerformClick());
+            Quiet();
+        }
+
+        // Waits until the node has been silent for a second and the form's socket holds nothing unread. The form
+        // answers each datagram in turn through the UI thread, so after monitoring its socket can hold a backlog
+        // (a full buffer drops the next replies) while its receive thread still walks the node list.
+        public void Quiet()
+        {
+            int seen = -1;
+            var since = DateTime.Now;
+            WaitUntil(() =>
+            {
+                int logged = Node.LogSnapshot().Length;
+                if (logged != seen || Field<UdpClient>("udpClient").Available > 0) { seen = logged; since = DateTime.Now; }
+                return (DateTime.Now - since).TotalMilliseconds >= 1000;
+            }, 30000);
         }
 
         // Drops what the form stored of a fixture's changeable data, so that the next Discover reads it again.
-        public void Forget(string uid) => Ui(() =>
+        public void Forget(string uid)
         {
-            foreach (var u in WindowsFormsApp1.Cyvorio.rdmmasterlist.ToArray().SelectMany(n => n.UidList.ToArray())
-                .Where(u => $"{u.Uid1:X2}{u.Uid2:X2}:{u.Uid3:X2}{u.Uid4:X2}{u.Uid5:X2}{u.Uid6:X2}" == uid))
+            Quiet();
+            Ui(() =>
             {
-                u.Device_Info.Clear(); u.device_Labels.Clear(); u.Identifystatus.Clear(); u.outputthresholds.Clear();
-                u.ch5_Pwms.Clear(); u.channelCounts?.Clear(); u.gammaCorrections?.Clear(); u.pwmFrequencies?.Clear();
-            }
-        });
+                foreach (var u in WindowsFormsApp1.Cyvorio.rdmmasterlist.ToArray().SelectMany(n => n.UidList.ToArray())
+                    .Where(u => $"{u.Uid1:X2}{u.Uid2:X2}:{u.Uid3:X2}{u.Uid4:X2}{u.Uid5:X2}{u.Uid6:X2}" == uid))
+                {
+                    u.Device_Info.Clear(); u.device_Labels.Clear(); u.Identifystatus.Clear(); u.outputthresholds.Clear();
+                    u.ch5_Pwms.Clear(); u.channelCounts?.Clear(); u.gammaCorrections?.Clear(); u.pwmFrequencies?.Clear();
+                }
+            });
+        }
 
         // Runs an action and waits for the node to get a new request of that kind; returns its data.
         public byte[] Sent(byte commandClass, ushort pid, Action action)

@@ -82,6 +82,7 @@ namespace Cyvorio.Tests
         [Fact]
         public void PollNowListsTheNodeInTheInterfacesGrid()
         {
+            f.Quiet();
             f.Ui(() => { Form.rdmmasterlist.Clear(); f.Grid("dataGridView1").Rows.Clear(); f.Grid("dataGridView2").Rows.Clear(); });
             int polls = Logged("ArtPoll");
             f.Ui(() => f.Field<Button>("button1").PerformClick());
@@ -96,6 +97,7 @@ namespace Cyvorio.Tests
         [Fact]
         public void MonitoringPollsAsksTheTableOfDevicesAndFixturesThenPauses()
         {
+            f.Quiet();
             f.Ui(() => { Form.rdmmasterlist.Clear(); f.Grid("dataGridView1").Rows.Clear(); f.Grid("dataGridView2").Rows.Clear(); });
             int polls = Logged("ArtPoll"), tods = Logged("ArtTodRequest"), rdm = Logged("ArtRdm GET");
             Form.count = 230;
